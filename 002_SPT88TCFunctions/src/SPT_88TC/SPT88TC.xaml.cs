@@ -82,7 +82,7 @@ namespace SPT88TC
             ConfigChanged += new ConfigChangedHandler(TEKHD001_ConfigChanged);
             try
             {
-                if (WorkingModel != Device_Models.Device_Not_Supported)
+                if (WorkingModel != Device_Models.NONE)
                 {
 
 
@@ -533,7 +533,7 @@ namespace SPT88TC
 
                 // Get Model
                 Device_strt = Functions.Get_Device_Info();
-                if (Device_strt.Model != Device_Models.Device_Not_Supported)
+                if (Device_strt.Model_String != Device_Models.NONE)
                 {
                     Read_Configuration();
                 }
@@ -774,7 +774,7 @@ namespace SPT88TC
                 // Send config.
                 result = Functions.Send_Configuration_to_Device(Transmitter_strt);
 
-                if (result == Func_Return.NO_ERROR) { MessageBox.Show("Error sending configuration...", "", MessageBoxButton.OK, MessageBoxImage.Information); }
+                if (result != Func_Return.NO_ERROR) { MessageBox.Show("Error sending configuration...", "", MessageBoxButton.OK, MessageBoxImage.Information); }
             }
             // Enable controls
             SetControlActive();
@@ -1266,7 +1266,7 @@ namespace SPT88TC
             }
             switch (deviceInfo)
             {
-                case Device_Models.Device_Not_Supported:
+                case Device_Models.NONE:
                     MessageBox.Show(Functions.Get_Translation_Phrase("GET_DEVICE_INFO"), "", MessageBoxButton.OK, MessageBoxImage.Information);
                     Mouse.OverrideCursor = null;
                     return Func_Return.DEVICE_NOT_FOUND;

@@ -33,6 +33,25 @@ namespace SPT88TC
         THERMOCOUPLE_T
     };
 
+    // byte codes the transmitter uses for its sensor types and families
+    public enum Enum_Sensors : byte
+    {
+        NONE = 0x00,
+        THERMOCOUPLE_K = 0x01,
+        THERMOCOUPLE_J = 0x02,
+        THERMOCOUPLE_B = 0x03,
+        THERMOCOUPLE_E = 0x04,
+        THERMOCOUPLE_N = 0x05,
+        THERMOCOUPLE_R = 0x06,
+        THERMOCOUPLE_S = 0x07,
+        THERMOCOUPLE_T = 0x08
+    };
+
+    public enum Enum_Families : byte
+    {
+        THERMOCOUPLE = 0x00
+    };
+
     public enum Func_Return
     {
         COMM_ERROR,
