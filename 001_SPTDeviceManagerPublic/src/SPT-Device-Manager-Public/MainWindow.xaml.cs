@@ -708,7 +708,7 @@ namespace Transmitter_Config
             }
 
             Device_Models Model = General_Functions.FindDevice(SARC_found);
-            if (Model == Device_Models.NOT_RECOGNIZED)
+            if (Model == Device_Models.NONE)
                 Model = General_Functions.FindDevice(TDU_found);
 
             switch (Model)
@@ -718,7 +718,7 @@ namespace Transmitter_Config
                         SearchAndSelectTreeViewItem(Model.ToString());
                     break;
                 case Device_Models.SPT_88TC:
-                    if (SPT88TCTransmitterConf.Search_Connect() == SPT88TC.Func_Return.CONNECTED_OK) 
+                    if (SPT88TCTransmitterConf.Search_Connect() == SPT88TC.Func_Return.DEVICE_FOUND) 
                         SearchAndSelectTreeViewItem(Model.ToString());
                     break;
                 default:
