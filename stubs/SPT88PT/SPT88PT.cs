@@ -71,7 +71,7 @@ namespace SPT88PT
         public Func_Return Search_Connect()
         {
             byte[] answer = Functions.Send_Command_to_Device(Functions.Get_Command_Info(SPT88TC_Functions.Command_Names.GET_DEVICE_INFO));
-            if (answer[0] == 0 || ((answer[3] << 8) | answer[4]) != (int)WorkingModel)
+            if (answer.Length < 5 || ((answer[3] << 8) | answer[4]) != (int)WorkingModel)
                 return Func_Return.DEVICE_NOT_FOUND;
 
             SPT88TC_Functions.Transmitter_struct transmitter = Functions.Get_Configurations_From_Device(WorkingModel.ToString());

@@ -19,6 +19,7 @@ namespace SPTDeviceManager.Tests
 
             My_Serial_Port_conf.Serial_Settings read = new My_Serial_Port_conf().Read_Settings_File();
             Assert.Equal(settings, read);
+            // the port takes the settings as the callers spell them ("NONE", "2", "None")
             new My_Serial_Port_conf().Reload_Serial_Configs(read);
         }
 
