@@ -212,6 +212,7 @@ namespace Transmitter_Config
 
 
             AddMenuItem(Menu_Languages, DB.Get_Translation_Phrase("LANGUAGE"), this.appPath + IconsPath + DictionaryIconFile);
+            Menu_Tools.Items.Add(Menu_Themes);
             Menu_Tools.Items.Add(Menu_Languages);
 
 
