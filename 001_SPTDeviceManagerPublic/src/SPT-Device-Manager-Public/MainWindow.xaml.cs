@@ -759,17 +759,17 @@ namespace Transmitter_Config
                 dlg.Filter = "XML files|*.xml";
 
 
-                HideProgramControls();
-
                 if (dlg.ShowDialog().Value)
                 {
+                    HideProgramControls();
+
                     //Verifies if Transmitter Model that generates Configuration file is the same as the picked Configuration file Transmitter Model
                     String Model_file = General_Functions.GetModelFromConfiguration(dlg.FileName);
 
                     if (Model_file.Replace('-', '_') == (Device_Models.SPT_88PT.ToString().ToUpper()))
                     {
-                        THP101TransmitterConf.Visibility = Visibility.Hidden;
-                        THP101TransmitterConf.Visibility = Visibility.Hidden;
+                        THP101TransmitterConf.Visibility = Visibility.Visible;
+                        THP101TransmitterToolbar.Visibility = Visibility.Visible;
                         if (THP101TransmitterConf.allConfigsSaved() == false)
                         {
                             string currentOpenedFileName = THP101TransmitterConf.GetFileName();
@@ -790,8 +790,8 @@ namespace Transmitter_Config
                     }
                     else if (Model_file.Replace('-', '_') == (Device_Models.SPT_88TC.ToString().ToUpper()))
                     {
-                        SPT88TCTransmitterConf.Visibility = Visibility.Hidden;
-                        SPT88TCTransmitterConf.Visibility = Visibility.Hidden;
+                        SPT88TCTransmitterConf.Visibility = Visibility.Visible;
+                        SPT88TCTransmitterToolbar.Visibility = Visibility.Visible;
                         if (SPT88TCTransmitterConf.allConfigsSaved() == false)
                         {
                             string currentOpenedFileName = SPT88TCTransmitterConf.GetFileName();
