@@ -3444,6 +3444,7 @@ namespace SPT88TC
             source.BeginInit();
             MemoryStream stream = new MemoryStream();
             img.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            img.Dispose();
             stream.Seek(0, SeekOrigin.Begin);
             source.StreamSource = stream;
             source.EndInit();
@@ -3592,7 +3593,7 @@ namespace SPT88TC
                     {
                         Serial_Port.Close();
                         ret[0] = 0;
-                        break;
+                        return ret;
                     }
 
 
@@ -4239,6 +4240,8 @@ namespace SPT88TC
                     else
                         ret_val = Func_Return.COMM_ERROR;
                 }
+                else
+                    ret_val = Func_Return.COMM_ERROR;
             }
             catch (Exception erro)
             {
@@ -4261,6 +4264,8 @@ namespace SPT88TC
 
                 if (answer[0] != 0)
                     ret_val = Func_Return.NO_ERROR;
+                else
+                    ret_val = Func_Return.COMM_ERROR;
             }
 
             catch

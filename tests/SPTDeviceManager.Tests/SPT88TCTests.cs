@@ -118,6 +118,19 @@ namespace SPTDeviceManager.Tests
             DeviceStandIns.Select_Port(DeviceStandIns.SILENT_PORT);
             Assert.Equal(new byte[] { 0 }, Send(SPT88TC_Functions.Command_Names.CONFIG_EXIT));
             Assert.Equal(Device_Models.NONE, Functions.Get_Device_Info().Model_String);
+            Assert.Equal(Func_Return.COMM_ERROR, Functions.Load_default_settings());
+            Assert.Equal(Func_Return.COMM_ERROR, Functions.Send_Configuration_to_Device(new SPT88TC_Functions.Transmitter_struct()));
+        }
+
+        [Fact]
+        public void A_Rejected_Command_Fails_Without_Its_Retries()
+        {
+            SPT88TC_Functions.Command_struct rejected = Functions.Get_Command_Info(SPT88TC_Functions.Command_Names.GET_DEVICE_INFO);
+            rejected.Command_bytes = new byte[] { 0x3A, 0x01, 0x00, 0x00 };   // a wrong checksum: the device answers NACK
+
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Equal(new byte[] { 0 }, Functions.Send_Command_to_Device(rejected));
+            Assert.True(watch.ElapsedMilliseconds < rejected.Timeout);
         }
 
         [Fact]
