@@ -777,7 +777,8 @@ namespace Transmitter_Config
                             
                             if (unsavedPromtResult == MessageBoxResult.Yes)//yes
                             {
-                                THP101TransmitterConf.Save_Configuration();
+                                if (THP101TransmitterConf.Save_Configuration() != SPT88PT.Func_Return.FILE_SAVED)
+                                    return;
                             }
                             else if (unsavedPromtResult == MessageBoxResult.Cancel)//promt cancelled
                             {
@@ -799,7 +800,8 @@ namespace Transmitter_Config
 
                             if (unsavedPromtResult == MessageBoxResult.Yes)//yes
                             {
-                                SPT88TCTransmitterConf.Save_Configuration();
+                                if (SPT88TCTransmitterConf.Save_Configuration() != SPT88TC.Func_Return.FILE_SAVED)
+                                    return;
                             }
                             else if (unsavedPromtResult == MessageBoxResult.Cancel)//promt cancelled
                             {

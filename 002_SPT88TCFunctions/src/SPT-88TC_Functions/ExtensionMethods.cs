@@ -14,7 +14,7 @@ namespace SPT88TC
         /// <param name="uiElement">Element to Refresh</param>
         public static void Refresh(this UIElement uiElement)
         {
-            uiElement.Dispatcher.Invoke(DispatcherPriority.Send, EmptyDelegate);
+            uiElement.Dispatcher.Invoke(DispatcherPriority.Render, EmptyDelegate);
         }
     }
 }

@@ -74,6 +74,8 @@ namespace SPT88TC
                 {
                     background.ReportProgress(0);
                 }
+                // handles the pending input, so that the continuous box can be unticked
+                Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
             }
             while (chk_continuos.IsChecked == true);
         }

@@ -535,7 +535,9 @@ namespace SPT88TC
                 Device_strt = Functions.Get_Device_Info();
                 if (Device_strt.Model_String != Device_Models.NONE)
                 {
-                    Read_Configuration();
+                    Func_Return Read = Read_Configuration();
+                    if (Read != Func_Return.NO_ERROR)
+                        return Read;
                 }
                 else
                 {
@@ -815,8 +817,12 @@ namespace SPT88TC
         /// </summary>
         public Func_Return SaveAs_Configuration()
         {
+            bool WasOpen = FileOpen;
             FileOpen = false;
-            return SaveFunction();
+            Func_Return Return = SaveFunction();
+            if (Return != Func_Return.FILE_SAVED)
+                FileOpen = WasOpen;
+            return Return;
         }
 
         /// <summary>
@@ -883,7 +889,8 @@ namespace SPT88TC
                     MessageBoxResult messageBoxResult = MessageBox.Show(Functions.Get_Translation_Phrase("UNSAVED_QUESTION") + " " + FileName + " ?", "DalneLor Configurator", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                     if (messageBoxResult == MessageBoxResult.Yes)
                     {
-                        Save_Configuration();
+                        if (Save_Configuration() != Func_Return.FILE_SAVED)
+                            return Func_Return.FILE_NOT_OPEN;
                     }
                     else if (messageBoxResult == MessageBoxResult.Cancel)
                     {
@@ -894,7 +901,7 @@ namespace SPT88TC
 
                 if (OpenDialog.ShowDialog() == false)
                 {
-                    return Func_Return.FILE_OPENED;
+                    return Func_Return.FILE_NOT_OPEN;
                 }
                 FilePath = OpenDialog.FileName;
                 Return = Functions.Open_Configuration(ref Transmitter_strt, FilePath, this.WorkingModel);
@@ -1048,11 +1055,15 @@ namespace SPT88TC
                     String result = rpt.TransmitterHeadReport(transmitter_strct, LayoutImage,
                        productImage, diagramImage, Functions.Get_Language_Selected());
 
+                    LayoutImage.Dispose();
+                    productImage.Dispose();
                     if (result != null)
                     {
                         MessageBox.Show(result, "", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
+                if (diagramImage != null)
+                    diagramImage.Dispose();
 
             }
         }
