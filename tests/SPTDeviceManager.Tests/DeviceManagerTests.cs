@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Transmitter_Config;
@@ -58,6 +59,7 @@ namespace SPTDeviceManager.Tests
         {
             Functions functions = new Functions();
             string[] ports = null;
+            Assert.Equal(FUNC_RET.TDU_FOUND, functions.SearchTDU(ref ports));
             Assert.Equal(FUNC_RET.SARC_FOUND, functions.SearchSARC(ref ports));
 
             string[] spt88tc = ports.Where(port => port == DeviceStandIns.SPT88TC_PORT + ";1200").ToArray();
@@ -67,6 +69,20 @@ namespace SPTDeviceManager.Tests
             Assert.Equal(Device_Models.SPT_88TC, functions.FindDevice(spt88tc));
             Assert.Equal(Device_Models.SPT_88PT, functions.FindDevice(spt88pt));
             Assert.Equal(Device_Models.NONE, functions.FindDevice(silent));
+        }
+
+        [Fact]
+        public void A_Rejected_Command_Fails_Without_Its_Retries()
+        {
+            DeviceStandIns.Select_Port(DeviceStandIns.SPT88TC_PORT);
+            Command_struct rejected = new Command_struct();
+            rejected.Command_bytes = new byte[] { 0x3A, 0x01, 0x00, 0x00 };   // GET_DEVICE_INFO with a wrong checksum: the device answers NACK
+            rejected.Timeout = 2000;
+            rejected.Retries = 3;
+
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.Equal(new byte[] { 0 }, new Functions().Send_Command_to_Device(rejected));
+            Assert.True(watch.ElapsedMilliseconds < rejected.Timeout);
         }
 
         [Fact]

@@ -739,7 +739,7 @@ namespace Transmitter_Config
                 {
                     foreach (TreeViewItem intem in childItem.Items)
                     {
-                        if (((TextBlock)((StackPanel)intem.Header).Children[1]).Text.Replace('-', '_') == Item2Search.ToUpper())
+                        if (((TextBlock)((StackPanel)intem.Header).Children[1]).Text.Replace('-', '_') == Item2Search.Replace('-', '_').ToUpper())
                             Found = ExpandAndSelectItem(childItem, intem);
                     }
                     
@@ -843,6 +843,9 @@ namespace Transmitter_Config
         }
 
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Convert bitmap to source.
         /// </summary>
@@ -852,6 +855,7 @@ namespace Transmitter_Config
         {
             IntPtr hBitmap = source.GetHbitmap();
             ImageSource wpfBitmap = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
             source.Dispose();
 
             return wpfBitmap;

@@ -31,6 +31,7 @@ namespace Transmitter_Config
     {
         SARC_FOUND,
         SARC_NOT_FOUND,
+        TDU_FOUND,
         TDU_NOT_FOUND,
         FTDI_INSTALLED,
         MCP_INSTALLED,

@@ -191,7 +191,7 @@ namespace Transmitter_Config
                         {
                             Serial_Port.Close();
                             answer_failed[0] = 0;
-                            break; // break while loop
+                            return answer_failed; // no retry on the closed port
                         }
                     }
                 }
@@ -321,6 +321,7 @@ namespace Transmitter_Config
                     compiler.StartInfo.FileName = appPath + @"\Drivers\" + FTDI_Drivers_exec;
                     compiler.Start();
                     compiler.WaitForExit(int.MaxValue);
+                    compiler.Dispose();
 
                     DB.SetFTDIDriverState(true);
                 }
@@ -345,6 +346,7 @@ namespace Transmitter_Config
                     compiler.StartInfo.FileName = appPath + @"\Drivers\" + MCP2200_Drivers_exec;
                     compiler.Start();
                     compiler.WaitForExit();
+                    compiler.Dispose();
 
                     DB.SetMicrochipDriverState(true);
                 }
@@ -365,6 +367,8 @@ namespace Transmitter_Config
             try
             {
                 HardwareReturn = Hardware.GetTDU_serialPortName(ref COMPort);
+                if (HardwareReturn == HardwareSearch.HW_RET.TDU_FOUND)
+                    temp = FUNC_RET.TDU_FOUND;
 
             }
             catch(Exception e)
@@ -450,6 +454,7 @@ namespace Transmitter_Config
             MemoryStream ms = new MemoryStream();
             // Save to the stream
             img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            img.Dispose();
 
             // rewind the stream
             ms.Seek(0, System.IO.SeekOrigin.Begin);
