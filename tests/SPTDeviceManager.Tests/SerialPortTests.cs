@@ -30,17 +30,22 @@ namespace SPTDeviceManager.Tests
             My_Serial_Port_conf port = new My_Serial_Port_conf();
             string received = "";
             port.ReceivedMessage += message => received += message;
+            // a subscriber that fails stops neither the reading nor the next answers
+            port.ReceivedMessage += message => { throw new System.InvalidOperationException(); };
             port.Reload_Serial_Configs(port.Read_Settings_File());
 
             port.Open();
             Assert.True(port.IsOpen());
-            port.SendMessage(new byte[] { 0x3A, 0x01, 0x00, 0x3B }, 0, 4);
-            for (int i = 0; i < 200 && received.Length < 16; i++)
-                Thread.Sleep(10);
+            for (int answers = 1; answers <= 3; answers++)
+            {
+                port.SendMessage(new byte[] { 0x3A, 0x01, 0x00, 0x3B }, 0, 4);
+                for (int i = 0; i < 200 && received.Length < 16 * answers; i++)
+                    Thread.Sleep(10);
+            }
             port.Close();
 
             Assert.False(port.IsOpen());
-            Assert.Equal(16, received.Length);
+            Assert.Equal(48, received.Length);
             Assert.Equal(new[] { ':', (char)0x01, (char)12, (char)0x00, (char)0x01 }, received.Substring(0, 5).ToCharArray());
         }
     }

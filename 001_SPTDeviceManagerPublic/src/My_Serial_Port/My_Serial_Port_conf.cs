@@ -289,9 +289,9 @@ namespace My_Serial_Port
         /// </summary>
         private void Read_Port()
         {
-            try
+            while (Port.IsOpen)
             {
-                while (Port.IsOpen)
+                try
                 {
                     int count = Port.BytesToRead;
                     if (count == 0)
@@ -310,10 +310,11 @@ namespace My_Serial_Port
                     if (ReceivedMessage != null)
                         ReceivedMessage(message);
                 }
-            }
-            catch
-            {
-                // the port was closed while reading
+                catch
+                {
+                    // the port was closed while reading, a read failed or a subscriber threw: read on while the port is open
+                    Thread.Sleep(5);
+                }
             }
         }
 
