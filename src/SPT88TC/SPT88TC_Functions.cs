@@ -242,9 +242,9 @@ namespace SPT88TC
                 name_node.InnerText = "COM1";
                 serial_node.AppendChild(name_node);
 
-                XmlNode database_node = doc.CreateElement("DATABITS");
-                database_node.InnerText = "8";
-                serial_node.AppendChild(database_node);
+                XmlNode databits_node = doc.CreateElement("DATABITS");
+                databits_node.InnerText = "8";
+                serial_node.AppendChild(databits_node);
 
                 XmlNode baudrate_node = doc.CreateElement("BAUDRATE");
                 baudrate_node.InnerText = "1200";
@@ -277,9 +277,9 @@ namespace SPT88TC
                 XmlNode sensors_node = doc.CreateElement("SENSORS");
                 Root.AppendChild(sensors_node);
 
-                XmlNode Temp_node = doc.CreateElement("TEMPERATURE");
-                XmlNode Temp_min_node = doc.CreateElement("MINIMUM");
-                XmlNode Temp_max_node = doc.CreateElement("MAXIMUM");
+                XmlNode Temp_node;
+                XmlNode Temp_min_node;
+                XmlNode Temp_max_node;
 
                 XmlNode thermocouple_j_node = doc.CreateElement("THERMOCOUPLE_J");
                 sensors_node.AppendChild(thermocouple_j_node);
@@ -484,21 +484,21 @@ namespace SPT88TC
                 XmlNode GetDeviceInfo_node = doc.CreateElement("GET_DEVICE_INFO");
                 Commands_node.AppendChild(GetDeviceInfo_node);
 
-                XmlNode ConfigEnter_command_node;
-                XmlNode ConfigEnter_timeout_node;
-                XmlNode ConfigEnter_retries_node;
+                XmlNode GetDeviceInfo_command_node;
+                XmlNode GetDeviceInfo_timeout_node;
+                XmlNode GetDeviceInfo_retries_node;
                 byte[] command_array = { 0x3A, 0x01, 0x00, 0x3B};
-                ConfigEnter_command_node = doc.CreateElement("COMMAND");
-                ConfigEnter_command_node.InnerText = Convert_ByteArray2String(command_array);
-                GetDeviceInfo_node.AppendChild(ConfigEnter_command_node);
+                GetDeviceInfo_command_node = doc.CreateElement("COMMAND");
+                GetDeviceInfo_command_node.InnerText = Convert_ByteArray2String(command_array);
+                GetDeviceInfo_node.AppendChild(GetDeviceInfo_command_node);
 
-                ConfigEnter_timeout_node = doc.CreateElement("TIMEOUT");
-                ConfigEnter_timeout_node.InnerText = "2000";
-                GetDeviceInfo_node.AppendChild(ConfigEnter_timeout_node);
+                GetDeviceInfo_timeout_node = doc.CreateElement("TIMEOUT");
+                GetDeviceInfo_timeout_node.InnerText = "2000";
+                GetDeviceInfo_node.AppendChild(GetDeviceInfo_timeout_node);
 
-                ConfigEnter_retries_node = doc.CreateElement("RETRIES");
-                ConfigEnter_retries_node.InnerText = "3";
-                GetDeviceInfo_node.AppendChild(ConfigEnter_retries_node);
+                GetDeviceInfo_retries_node = doc.CreateElement("RETRIES");
+                GetDeviceInfo_retries_node.InnerText = "3";
+                GetDeviceInfo_node.AppendChild(GetDeviceInfo_retries_node);
 
                 #endregion 00-GET_DEVICE_INFO
 
@@ -507,21 +507,21 @@ namespace SPT88TC
                 XmlNode ConfigEnter_node = doc.CreateElement("CONFIG_ENTER");
                 Commands_node.AppendChild(ConfigEnter_node);
 
-                XmlNode ConfigExit_command_node;
-                XmlNode ConfigExit_timeout_node;
-                XmlNode ConfigExit_retries_node;
+                XmlNode ConfigEnter_command_node;
+                XmlNode ConfigEnter_timeout_node;
+                XmlNode ConfigEnter_retries_node;
                 byte[] command_array2 = { 0x3A, 0x02, 0x00, 0x3C};
-                ConfigExit_command_node = doc.CreateElement("COMMAND");
-                ConfigExit_command_node.InnerText = Convert_ByteArray2String(command_array2);
-                ConfigEnter_node.AppendChild(ConfigExit_command_node);
+                ConfigEnter_command_node = doc.CreateElement("COMMAND");
+                ConfigEnter_command_node.InnerText = Convert_ByteArray2String(command_array2);
+                ConfigEnter_node.AppendChild(ConfigEnter_command_node);
 
-                ConfigExit_timeout_node = doc.CreateElement("TIMEOUT");
-                ConfigExit_timeout_node.InnerText = "2000";
-                ConfigEnter_node.AppendChild(ConfigExit_timeout_node);
+                ConfigEnter_timeout_node = doc.CreateElement("TIMEOUT");
+                ConfigEnter_timeout_node.InnerText = "2000";
+                ConfigEnter_node.AppendChild(ConfigEnter_timeout_node);
 
-                ConfigExit_retries_node = doc.CreateElement("RETRIES");
-                ConfigExit_retries_node.InnerText = "3";
-                ConfigEnter_node.AppendChild(ConfigExit_retries_node);
+                ConfigEnter_retries_node = doc.CreateElement("RETRIES");
+                ConfigEnter_retries_node.InnerText = "3";
+                ConfigEnter_node.AppendChild(ConfigEnter_retries_node);
 
                 #endregion 01-CONFIG_ENTER
 
@@ -530,22 +530,22 @@ namespace SPT88TC
                 XmlNode ConfigExit_node = doc.CreateElement("CONFIG_EXIT");
                 Commands_node.AppendChild(ConfigExit_node);
 
-                XmlNode CalibrationEnter_command_node;
-                XmlNode CalibrationEnter_timeout_node;
-                XmlNode CalibrationEnter_retries_node;
+                XmlNode ConfigExit_command_node;
+                XmlNode ConfigExit_timeout_node;
+                XmlNode ConfigExit_retries_node;
                 byte[] command_array3 = { 0x3A, 0x03, 0x00, 0x3D };
-                CalibrationEnter_command_node = doc.CreateElement("COMMAND");
-                CalibrationEnter_command_node.InnerText = Convert_ByteArray2String(command_array3);
-                ConfigExit_node.AppendChild(CalibrationEnter_command_node);
+                ConfigExit_command_node = doc.CreateElement("COMMAND");
+                ConfigExit_command_node.InnerText = Convert_ByteArray2String(command_array3);
+                ConfigExit_node.AppendChild(ConfigExit_command_node);
 
 
-                CalibrationEnter_timeout_node = doc.CreateElement("TIMEOUT");
-                CalibrationEnter_timeout_node.InnerText = "500";
-                ConfigExit_node.AppendChild(CalibrationEnter_timeout_node);
+                ConfigExit_timeout_node = doc.CreateElement("TIMEOUT");
+                ConfigExit_timeout_node.InnerText = "500";
+                ConfigExit_node.AppendChild(ConfigExit_timeout_node);
 
-                CalibrationEnter_retries_node = doc.CreateElement("RETRIES");
-                CalibrationEnter_retries_node.InnerText = "3";
-                ConfigExit_node.AppendChild(CalibrationEnter_retries_node);
+                ConfigExit_retries_node = doc.CreateElement("RETRIES");
+                ConfigExit_retries_node.InnerText = "3";
+                ConfigExit_node.AppendChild(ConfigExit_retries_node);
 
                 #endregion 02-CONFIG_EXIT
 
@@ -554,29 +554,29 @@ namespace SPT88TC
                 XmlNode CalibrationEnter_node = doc.CreateElement("CALIB_ENTER");
                 Commands_node.AppendChild(CalibrationEnter_node);
 
-                XmlNode CalibrationExit_command_node;
-                XmlNode CalibrationExit_timeout_node;
-                XmlNode CalibrationExit_retries_node;
+                XmlNode CalibrationEnter_command_node;
+                XmlNode CalibrationEnter_timeout_node;
+                XmlNode CalibrationEnter_retries_node;
                 byte[] command_array4 = { 0x3A, 0x04, 0x00, 0x3E };
-                CalibrationExit_command_node = doc.CreateElement("COMMAND");
-                CalibrationExit_command_node.InnerText = Convert_ByteArray2String(command_array4);
-                CalibrationEnter_node.AppendChild(CalibrationExit_command_node);
+                CalibrationEnter_command_node = doc.CreateElement("COMMAND");
+                CalibrationEnter_command_node.InnerText = Convert_ByteArray2String(command_array4);
+                CalibrationEnter_node.AppendChild(CalibrationEnter_command_node);
 
 
-                CalibrationExit_timeout_node = doc.CreateElement("TIMEOUT");
-                CalibrationExit_timeout_node.InnerText = "1000";
-                CalibrationEnter_node.AppendChild(CalibrationExit_timeout_node);
+                CalibrationEnter_timeout_node = doc.CreateElement("TIMEOUT");
+                CalibrationEnter_timeout_node.InnerText = "1000";
+                CalibrationEnter_node.AppendChild(CalibrationEnter_timeout_node);
 
-                CalibrationExit_retries_node = doc.CreateElement("RETRIES");
-                CalibrationExit_retries_node.InnerText = "3";
-                CalibrationEnter_node.AppendChild(CalibrationExit_retries_node);
+                CalibrationEnter_retries_node = doc.CreateElement("RETRIES");
+                CalibrationEnter_retries_node.InnerText = "3";
+                CalibrationEnter_node.AppendChild(CalibrationEnter_retries_node);
 
                 #endregion 03-CALIB_ENTER
 
                 #region 04-INCREMENT_PWM4MA
 
-                XmlNode CalibrationExit_node = doc.CreateElement("INCREMENT_PWM4MA");
-                Commands_node.AppendChild(CalibrationExit_node);
+                XmlNode PWM_inc_4mA_node = doc.CreateElement("INCREMENT_PWM4MA");
+                Commands_node.AppendChild(PWM_inc_4mA_node);
 
                 XmlNode PWM_inc_4mA_command_node;
                 XmlNode PWM_inc_4mA_timeout_node;
@@ -584,21 +584,21 @@ namespace SPT88TC
                 byte[] command_array5 = { 0x3A, 0x05, 0x00, 0x3F };
                 PWM_inc_4mA_command_node = doc.CreateElement("COMMAND");
                 PWM_inc_4mA_command_node.InnerText = Convert_ByteArray2String(command_array5);
-                CalibrationExit_node.AppendChild(PWM_inc_4mA_command_node);
+                PWM_inc_4mA_node.AppendChild(PWM_inc_4mA_command_node);
 
                 PWM_inc_4mA_timeout_node = doc.CreateElement("TIMEOUT");
                 PWM_inc_4mA_timeout_node.InnerText = "500";
-                CalibrationExit_node.AppendChild(PWM_inc_4mA_timeout_node);
+                PWM_inc_4mA_node.AppendChild(PWM_inc_4mA_timeout_node);
 
                 PWM_inc_4mA_retries_node = doc.CreateElement("RETRIES");
                 PWM_inc_4mA_retries_node.InnerText = "3";
-                CalibrationExit_node.AppendChild(PWM_inc_4mA_retries_node);
+                PWM_inc_4mA_node.AppendChild(PWM_inc_4mA_retries_node);
 
                 #endregion 04-INCREMENT_PWM4MA
                 #region 05-DECREMENT_PWM4MA
 
-                XmlNode PWM_inc_4mA_node = doc.CreateElement("DECREMENT_PWM4MA");
-                Commands_node.AppendChild(PWM_inc_4mA_node);
+                XmlNode PWM_dec_4mA_node = doc.CreateElement("DECREMENT_PWM4MA");
+                Commands_node.AppendChild(PWM_dec_4mA_node);
 
                 XmlNode PWM_dec_4mA_command_node;
                 XmlNode PWM_dec_4mA_timeout_node;
@@ -606,21 +606,21 @@ namespace SPT88TC
                 byte[] command_array6 = { 0x3A, 0x06, 0x00, 0x40 };
                 PWM_dec_4mA_command_node = doc.CreateElement("COMMAND");
                 PWM_dec_4mA_command_node.InnerText = Convert_ByteArray2String(command_array6);
-                PWM_inc_4mA_node.AppendChild(PWM_dec_4mA_command_node);
+                PWM_dec_4mA_node.AppendChild(PWM_dec_4mA_command_node);
 
                 PWM_dec_4mA_timeout_node = doc.CreateElement("TIMEOUT");
                 PWM_dec_4mA_timeout_node.InnerText = "500";
-                PWM_inc_4mA_node.AppendChild(PWM_dec_4mA_timeout_node);
+                PWM_dec_4mA_node.AppendChild(PWM_dec_4mA_timeout_node);
 
                 PWM_dec_4mA_retries_node = doc.CreateElement("RETRIES");
                 PWM_dec_4mA_retries_node.InnerText = "3";
-                PWM_inc_4mA_node.AppendChild(PWM_dec_4mA_retries_node);
+                PWM_dec_4mA_node.AppendChild(PWM_dec_4mA_retries_node);
 
                 #endregion 05-DECREMENT_PWM4MA
                 #region 06-SAVE_CALIB_4MA
 
-                XmlNode PWM_dec_4mA_node = doc.CreateElement("SAVE_CALIB_4MA");
-                Commands_node.AppendChild(PWM_dec_4mA_node);
+                XmlNode SAVE_CALIB_4MA_node = doc.CreateElement("SAVE_CALIB_4MA");
+                Commands_node.AppendChild(SAVE_CALIB_4MA_node);
 
                 XmlNode SAVE_CALIB_4MA_command_node;
                 XmlNode SAVE_CALIB_4MA_timeout_node;
@@ -628,21 +628,21 @@ namespace SPT88TC
                 byte[] command_array7 = { 0x3A, 0x07, 0x00, 0x41 };
                 SAVE_CALIB_4MA_command_node = doc.CreateElement("COMMAND");
                 SAVE_CALIB_4MA_command_node.InnerText = Convert_ByteArray2String(command_array7);
-                PWM_dec_4mA_node.AppendChild(SAVE_CALIB_4MA_command_node);
+                SAVE_CALIB_4MA_node.AppendChild(SAVE_CALIB_4MA_command_node);
 
                 SAVE_CALIB_4MA_timeout_node = doc.CreateElement("TIMEOUT");
                 SAVE_CALIB_4MA_timeout_node.InnerText = "1000";
-                PWM_dec_4mA_node.AppendChild(SAVE_CALIB_4MA_timeout_node);
+                SAVE_CALIB_4MA_node.AppendChild(SAVE_CALIB_4MA_timeout_node);
 
                 SAVE_CALIB_4MA_retries_node = doc.CreateElement("RETRIES");
                 SAVE_CALIB_4MA_retries_node.InnerText = "3";
-                PWM_dec_4mA_node.AppendChild(SAVE_CALIB_4MA_retries_node);
+                SAVE_CALIB_4MA_node.AppendChild(SAVE_CALIB_4MA_retries_node);
 
                 #endregion 06-SAVE_CALIB_4MA
                 #region 07-CALIB_EXIT
 
-                XmlNode SAVE_CALIB_4MA_node = doc.CreateElement("CALIB_EXIT");
-                Commands_node.AppendChild(SAVE_CALIB_4MA_node);
+                XmlNode CALIB_EXIT_node = doc.CreateElement("CALIB_EXIT");
+                Commands_node.AppendChild(CALIB_EXIT_node);
 
                 XmlNode CALIB_EXIT_command_node;
                 XmlNode CALIB_EXIT_timeout_node;
@@ -650,22 +650,22 @@ namespace SPT88TC
                 byte[] command_array8 = { 0x3A, 0x08, 0x00, 0x42 };
                 CALIB_EXIT_command_node = doc.CreateElement("COMMAND");
                 CALIB_EXIT_command_node.InnerText = Convert_ByteArray2String(command_array8);
-                SAVE_CALIB_4MA_node.AppendChild(CALIB_EXIT_command_node);
+                CALIB_EXIT_node.AppendChild(CALIB_EXIT_command_node);
 
 
                 CALIB_EXIT_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_EXIT_timeout_node.InnerText = "1000";
-                SAVE_CALIB_4MA_node.AppendChild(CALIB_EXIT_timeout_node);
+                CALIB_EXIT_node.AppendChild(CALIB_EXIT_timeout_node);
 
                 CALIB_EXIT_retries_node = doc.CreateElement("RETRIES");
                 CALIB_EXIT_retries_node.InnerText = "3";
-                SAVE_CALIB_4MA_node.AppendChild(CALIB_EXIT_retries_node);
+                CALIB_EXIT_node.AppendChild(CALIB_EXIT_retries_node);
 
                 #endregion 07-CALIB_EXIT
                 #region 08-GET_TOTAL_INFO
 
-                XmlNode CALIB_EXIT_node = doc.CreateElement("GET_TOTAL_INFO");
-                Commands_node.AppendChild(CALIB_EXIT_node);
+                XmlNode GET_TOTAL_INFO_node = doc.CreateElement("GET_TOTAL_INFO");
+                Commands_node.AppendChild(GET_TOTAL_INFO_node);
 
                 XmlNode GET_TOTAL_INFO_command_node;
                 XmlNode GET_TOTAL_INFO_timeout_node;
@@ -673,22 +673,22 @@ namespace SPT88TC
                 byte[] command_array9 = { 0x3A, 0x09, 0x00, 0x43 };
                 GET_TOTAL_INFO_command_node = doc.CreateElement("COMMAND");
                 GET_TOTAL_INFO_command_node.InnerText = Convert_ByteArray2String(command_array9);
-                CALIB_EXIT_node.AppendChild(GET_TOTAL_INFO_command_node);
+                GET_TOTAL_INFO_node.AppendChild(GET_TOTAL_INFO_command_node);
 
                 GET_TOTAL_INFO_timeout_node = doc.CreateElement("TIMEOUT");
                 GET_TOTAL_INFO_timeout_node.InnerText = "3000";
-                CALIB_EXIT_node.AppendChild(GET_TOTAL_INFO_timeout_node);
+                GET_TOTAL_INFO_node.AppendChild(GET_TOTAL_INFO_timeout_node);
 
                 GET_TOTAL_INFO_retries_node = doc.CreateElement("RETRIES");
                 GET_TOTAL_INFO_retries_node.InnerText = "3";
-                CALIB_EXIT_node.AppendChild(GET_TOTAL_INFO_retries_node);
+                GET_TOTAL_INFO_node.AppendChild(GET_TOTAL_INFO_retries_node);
 
                 #endregion 08-GET_TOTAL_INFO
 
                 #region 09-SEND_CONFIG
 
-                XmlNode GET_TOTAL_INFO_node = doc.CreateElement("SEND_CONFIG");
-                Commands_node.AppendChild(GET_TOTAL_INFO_node);
+                XmlNode SEND_CONFIG_node = doc.CreateElement("SEND_CONFIG");
+                Commands_node.AppendChild(SEND_CONFIG_node);
 
                 XmlNode SEND_CONFIG_command_node;
                 XmlNode SEND_CONFIG_timeout_node;
@@ -696,23 +696,23 @@ namespace SPT88TC
                 byte[] command_array10 = { 0x3A, 0x0A };
                 SEND_CONFIG_command_node = doc.CreateElement("COMMAND");
                 SEND_CONFIG_command_node.InnerText = Convert_ByteArray2String(command_array10);
-                GET_TOTAL_INFO_node.AppendChild(SEND_CONFIG_command_node);
+                SEND_CONFIG_node.AppendChild(SEND_CONFIG_command_node);
 
 
                 SEND_CONFIG_timeout_node = doc.CreateElement("TIMEOUT");
                 SEND_CONFIG_timeout_node.InnerText = "3000";
-                GET_TOTAL_INFO_node.AppendChild(SEND_CONFIG_timeout_node);
+                SEND_CONFIG_node.AppendChild(SEND_CONFIG_timeout_node);
 
                 SEND_CONFIG_retries_node = doc.CreateElement("RETRIES");
                 SEND_CONFIG_retries_node.InnerText = "3";
-                GET_TOTAL_INFO_node.AppendChild(SEND_CONFIG_retries_node);
+                SEND_CONFIG_node.AppendChild(SEND_CONFIG_retries_node);
 
                 #endregion 09-SEND_CONFIG
 
                 #region 10-GET_TEMP
 
-                XmlNode SEND_CONFIG_node = doc.CreateElement("GET_TEMP");
-                Commands_node.AppendChild(SEND_CONFIG_node);
+                XmlNode GET_TEMP_node = doc.CreateElement("GET_TEMP");
+                Commands_node.AppendChild(GET_TEMP_node);
 
                 XmlNode GET_TEMP_command_node;
                 XmlNode GET_TEMP_timeout_node;
@@ -720,22 +720,22 @@ namespace SPT88TC
                 byte[] command_array11 = { 0x3A, 0x0B, 0x00, 0x45 };
                 GET_TEMP_command_node = doc.CreateElement("COMMAND");
                 GET_TEMP_command_node.InnerText = Convert_ByteArray2String(command_array11);
-                SEND_CONFIG_node.AppendChild(GET_TEMP_command_node);
+                GET_TEMP_node.AppendChild(GET_TEMP_command_node);
 
                 GET_TEMP_timeout_node = doc.CreateElement("TIMEOUT");
                 GET_TEMP_timeout_node.InnerText = "2000";
-                SEND_CONFIG_node.AppendChild(GET_TEMP_timeout_node);
+                GET_TEMP_node.AppendChild(GET_TEMP_timeout_node);
 
                 GET_TEMP_retries_node = doc.CreateElement("RETRIES");
                 GET_TEMP_retries_node.InnerText = "3";
-                SEND_CONFIG_node.AppendChild(GET_TEMP_retries_node);
+                GET_TEMP_node.AppendChild(GET_TEMP_retries_node);
 
                 #endregion 10-GET_TEMP
 
                 #region 11-GET_TEMP_CONT
 
-                XmlNode GET_TEMP_node = doc.CreateElement("GET_TEMP_CONT");
-                Commands_node.AppendChild(GET_TEMP_node);
+                XmlNode GET_TEMP_CONT_node = doc.CreateElement("GET_TEMP_CONT");
+                Commands_node.AppendChild(GET_TEMP_CONT_node);
 
                 XmlNode GET_TEMP_CONT_command_node;
                 XmlNode GET_TEMP_CONT_timeout_node;
@@ -743,22 +743,22 @@ namespace SPT88TC
                 byte[] command_array12 = { 0x3A, 0x0C, 0x00, 0x46 };
                 GET_TEMP_CONT_command_node = doc.CreateElement("COMMAND");
                 GET_TEMP_CONT_command_node.InnerText = Convert_ByteArray2String(command_array12);
-                GET_TEMP_node.AppendChild(GET_TEMP_CONT_command_node);
+                GET_TEMP_CONT_node.AppendChild(GET_TEMP_CONT_command_node);
 
                 GET_TEMP_CONT_timeout_node = doc.CreateElement("TIMEOUT");
                 GET_TEMP_CONT_timeout_node.InnerText = "1000";
-                GET_TEMP_node.AppendChild(GET_TEMP_CONT_timeout_node);
+                GET_TEMP_CONT_node.AppendChild(GET_TEMP_CONT_timeout_node);
 
                 GET_TEMP_CONT_retries_node = doc.CreateElement("RETRIES");
                 GET_TEMP_CONT_retries_node.InnerText = "3";
-                GET_TEMP_node.AppendChild(GET_TEMP_CONT_retries_node);
+                GET_TEMP_CONT_node.AppendChild(GET_TEMP_CONT_retries_node);
 
                 #endregion 11-GET_TEMP_CONT
 
                 #region 12-STOP_TEMP
 
-                XmlNode GET_TEMP_CONT_node = doc.CreateElement("STOP_TEMP");
-                Commands_node.AppendChild(GET_TEMP_CONT_node);
+                XmlNode STOP_TEMP_node = doc.CreateElement("STOP_TEMP");
+                Commands_node.AppendChild(STOP_TEMP_node);
 
                 XmlNode STOP_TEMP_command_node;
                 XmlNode STOP_TEMP_timeout_node;
@@ -766,22 +766,22 @@ namespace SPT88TC
                 byte[] command_array13 = { 0x3A, 0x0D, 0x00, 0x47 };
                 STOP_TEMP_command_node = doc.CreateElement("COMMAND");
                 STOP_TEMP_command_node.InnerText = Convert_ByteArray2String(command_array13);
-                GET_TEMP_CONT_node.AppendChild(STOP_TEMP_command_node);
+                STOP_TEMP_node.AppendChild(STOP_TEMP_command_node);
 
                 STOP_TEMP_timeout_node = doc.CreateElement("TIMEOUT");
                 STOP_TEMP_timeout_node.InnerText = "500";
-                GET_TEMP_CONT_node.AppendChild(STOP_TEMP_timeout_node);
+                STOP_TEMP_node.AppendChild(STOP_TEMP_timeout_node);
 
                 STOP_TEMP_retries_node = doc.CreateElement("RETRIES");
                 STOP_TEMP_retries_node.InnerText = "3";
-                GET_TEMP_CONT_node.AppendChild(STOP_TEMP_retries_node);
+                STOP_TEMP_node.AppendChild(STOP_TEMP_retries_node);
 
                 #endregion 12-STOP_TEMP
 
                 #region 13-INCREMENT_PWM20MA
 
-                XmlNode STOP_TEMP_node = doc.CreateElement("INCREMENT_PWM20MA");
-                Commands_node.AppendChild(STOP_TEMP_node);
+                XmlNode INCREMENT_PWM20MA_node = doc.CreateElement("INCREMENT_PWM20MA");
+                Commands_node.AppendChild(INCREMENT_PWM20MA_node);
 
                 XmlNode INCREMENT_PWM20MA_command_node;
                 XmlNode INCREMENT_PWM20MA_timeout_node;
@@ -789,22 +789,22 @@ namespace SPT88TC
                 byte[] command_array14 = { 0x3A, 0x0E, 0x00, 0x48 };
                 INCREMENT_PWM20MA_command_node = doc.CreateElement("COMMAND");
                 INCREMENT_PWM20MA_command_node.InnerText = Convert_ByteArray2String(command_array14);
-                STOP_TEMP_node.AppendChild(INCREMENT_PWM20MA_command_node);
+                INCREMENT_PWM20MA_node.AppendChild(INCREMENT_PWM20MA_command_node);
 
                 INCREMENT_PWM20MA_timeout_node = doc.CreateElement("TIMEOUT");
                 INCREMENT_PWM20MA_timeout_node.InnerText = "500";
-                STOP_TEMP_node.AppendChild(INCREMENT_PWM20MA_timeout_node);
+                INCREMENT_PWM20MA_node.AppendChild(INCREMENT_PWM20MA_timeout_node);
 
                 INCREMENT_PWM20MA_retries_node = doc.CreateElement("RETRIES");
                 INCREMENT_PWM20MA_retries_node.InnerText = "3";
-                STOP_TEMP_node.AppendChild(INCREMENT_PWM20MA_retries_node);
+                INCREMENT_PWM20MA_node.AppendChild(INCREMENT_PWM20MA_retries_node);
 
                 #endregion 13-INCREMENT_PWM20MA
 
                 #region 14-DECREMENT_PWM20MA
 
-                XmlNode INCREMENT_PWM20MA_node = doc.CreateElement("DECREMENT_PWM20MA");
-                Commands_node.AppendChild(INCREMENT_PWM20MA_node);
+                XmlNode DECREMENT_PWM20MA_node = doc.CreateElement("DECREMENT_PWM20MA");
+                Commands_node.AppendChild(DECREMENT_PWM20MA_node);
 
                 XmlNode DECREMENT_PWM20MA_command_node;
                 XmlNode DECREMENT_PWM20MA_timeout_node;
@@ -812,22 +812,22 @@ namespace SPT88TC
                 byte[] command_array15 = { 0x3A, 0x0F, 0x00, 0x49 };
                 DECREMENT_PWM20MA_command_node = doc.CreateElement("COMMAND");
                 DECREMENT_PWM20MA_command_node.InnerText = Convert_ByteArray2String(command_array15);
-                INCREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_command_node);
+                DECREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_command_node);
 
                 DECREMENT_PWM20MA_timeout_node = doc.CreateElement("TIMEOUT");
                 DECREMENT_PWM20MA_timeout_node.InnerText = "500";
-                INCREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_timeout_node);
+                DECREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_timeout_node);
 
                 DECREMENT_PWM20MA_retries_node = doc.CreateElement("RETRIES");
                 DECREMENT_PWM20MA_retries_node.InnerText = "3";
-                INCREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_retries_node);
+                DECREMENT_PWM20MA_node.AppendChild(DECREMENT_PWM20MA_retries_node);
 
                 #endregion 14-DECREMENT_PWM20MA
 
                 #region 15-SAVE_CALIB_20MA
 
-                XmlNode DECREMENT_PWM20MA_node = doc.CreateElement("SAVE_CALIB_20MA");
-                Commands_node.AppendChild(DECREMENT_PWM20MA_node);
+                XmlNode SAVE_CALIB_20MA_node = doc.CreateElement("SAVE_CALIB_20MA");
+                Commands_node.AppendChild(SAVE_CALIB_20MA_node);
 
                 XmlNode SAVE_CALIB_20MA_command_node;
                 XmlNode SAVE_CALIB_20MA_timeout_node;
@@ -835,22 +835,22 @@ namespace SPT88TC
                 byte[] command_array16 = { 0x3A, 0x10, 0x00, 0x4A };
                 SAVE_CALIB_20MA_command_node = doc.CreateElement("COMMAND");
                 SAVE_CALIB_20MA_command_node.InnerText = Convert_ByteArray2String(command_array16);
-                DECREMENT_PWM20MA_node.AppendChild(SAVE_CALIB_20MA_command_node);
+                SAVE_CALIB_20MA_node.AppendChild(SAVE_CALIB_20MA_command_node);
 
                 SAVE_CALIB_20MA_timeout_node = doc.CreateElement("TIMEOUT");
                 SAVE_CALIB_20MA_timeout_node.InnerText = "1000";
-                DECREMENT_PWM20MA_node.AppendChild(SAVE_CALIB_20MA_timeout_node);
+                SAVE_CALIB_20MA_node.AppendChild(SAVE_CALIB_20MA_timeout_node);
 
                 SAVE_CALIB_20MA_retries_node = doc.CreateElement("RETRIES");
                 SAVE_CALIB_20MA_retries_node.InnerText = "3";
-                DECREMENT_PWM20MA_node.AppendChild(SAVE_CALIB_20MA_retries_node);
+                SAVE_CALIB_20MA_node.AppendChild(SAVE_CALIB_20MA_retries_node);
 
                 #endregion 15-SAVE_CALIB_20MA
 
                 #region 16-SAVE_USER_IDS
 
-                XmlNode SAVE_CALIB_20MA_node = doc.CreateElement("SAVE_USER_IDS");
-                Commands_node.AppendChild(SAVE_CALIB_20MA_node);
+                XmlNode SAVE_USER_IDS_node = doc.CreateElement("SAVE_USER_IDS");
+                Commands_node.AppendChild(SAVE_USER_IDS_node);
 
                 XmlNode SAVE_USER_IDS_command_node;
                 XmlNode SAVE_USER_IDS_timeout_node;
@@ -858,22 +858,22 @@ namespace SPT88TC
                 byte[] command_array17 = { 0x3A, 0x11 };
                 SAVE_USER_IDS_command_node = doc.CreateElement("COMMAND");
                 SAVE_USER_IDS_command_node.InnerText = Convert_ByteArray2String(command_array17);
-                SAVE_CALIB_20MA_node.AppendChild(SAVE_USER_IDS_command_node);
+                SAVE_USER_IDS_node.AppendChild(SAVE_USER_IDS_command_node);
 
                 SAVE_USER_IDS_timeout_node = doc.CreateElement("TIMEOUT");
                 SAVE_USER_IDS_timeout_node.InnerText = "500";
-                SAVE_CALIB_20MA_node.AppendChild(SAVE_USER_IDS_timeout_node);
+                SAVE_USER_IDS_node.AppendChild(SAVE_USER_IDS_timeout_node);
 
                 SAVE_USER_IDS_retries_node = doc.CreateElement("RETRIES");
                 SAVE_USER_IDS_retries_node.InnerText = "3";
-                SAVE_CALIB_20MA_node.AppendChild(SAVE_USER_IDS_retries_node);
+                SAVE_USER_IDS_node.AppendChild(SAVE_USER_IDS_retries_node);
 
                 #endregion 16-SAVE_USER_IDS
 
                 #region 17-READ_USER_IDS
 
-                XmlNode SAVE_USER_IDS_node = doc.CreateElement("READ_USER_IDS");
-                Commands_node.AppendChild(SAVE_USER_IDS_node);
+                XmlNode READ_USER_IDS_node = doc.CreateElement("READ_USER_IDS");
+                Commands_node.AppendChild(READ_USER_IDS_node);
 
                 XmlNode READ_USER_IDS_command_node;
                 XmlNode READ_USER_IDS_timeout_node;
@@ -881,22 +881,22 @@ namespace SPT88TC
                 byte[] command_array18 = { 0x3A, 0x12, 0x00, 0x4C };
                 READ_USER_IDS_command_node = doc.CreateElement("COMMAND");
                 READ_USER_IDS_command_node.InnerText = Convert_ByteArray2String(command_array18);
-                SAVE_USER_IDS_node.AppendChild(READ_USER_IDS_command_node);
+                READ_USER_IDS_node.AppendChild(READ_USER_IDS_command_node);
 
                 READ_USER_IDS_timeout_node = doc.CreateElement("TIMEOUT");
                 READ_USER_IDS_timeout_node.InnerText = "500";
-                SAVE_USER_IDS_node.AppendChild(READ_USER_IDS_timeout_node);
+                READ_USER_IDS_node.AppendChild(READ_USER_IDS_timeout_node);
 
                 READ_USER_IDS_retries_node = doc.CreateElement("RETRIES");
                 READ_USER_IDS_retries_node.InnerText = "3";
-                SAVE_USER_IDS_node.AppendChild(READ_USER_IDS_retries_node);
+                READ_USER_IDS_node.AppendChild(READ_USER_IDS_retries_node);
 
                 #endregion 17-READ_USER_IDS
 
                 #region 18-MEASURE_RES_CABLE
 
-                XmlNode READ_USER_IDS_node = doc.CreateElement("MEASURE_RES_CABLE");
-                Commands_node.AppendChild(READ_USER_IDS_node);
+                XmlNode MEASURE_RES_CABLE_node = doc.CreateElement("MEASURE_RES_CABLE");
+                Commands_node.AppendChild(MEASURE_RES_CABLE_node);
 
                 XmlNode MEASURE_RES_CABLE_command_node;
                 XmlNode MEASURE_RES_CABLE_timeout_node;
@@ -904,21 +904,21 @@ namespace SPT88TC
                 byte[] command_array19 = { 0x3A, 0x13, 0x00, 0x4D };
                 MEASURE_RES_CABLE_command_node = doc.CreateElement("COMMAND");
                 MEASURE_RES_CABLE_command_node.InnerText = Convert_ByteArray2String(command_array19);
-                READ_USER_IDS_node.AppendChild(MEASURE_RES_CABLE_command_node);
+                MEASURE_RES_CABLE_node.AppendChild(MEASURE_RES_CABLE_command_node);
 
                 MEASURE_RES_CABLE_timeout_node = doc.CreateElement("TIMEOUT");
                 MEASURE_RES_CABLE_timeout_node.InnerText = "2000";
-                READ_USER_IDS_node.AppendChild(MEASURE_RES_CABLE_timeout_node);
+                MEASURE_RES_CABLE_node.AppendChild(MEASURE_RES_CABLE_timeout_node);
 
                 MEASURE_RES_CABLE_retries_node = doc.CreateElement("RETRIES");
                 MEASURE_RES_CABLE_retries_node.InnerText = "3";
-                READ_USER_IDS_node.AppendChild(MEASURE_RES_CABLE_retries_node);
+                MEASURE_RES_CABLE_node.AppendChild(MEASURE_RES_CABLE_retries_node);
 
                 #endregion 18-MEASURE_RES_CABLE
                 #region 19-WRITE_TEST_RESULT
 
-                XmlNode MEASURE_RES_CABLE_node = doc.CreateElement("WRITE_TEST_RESULT");
-                Commands_node.AppendChild(MEASURE_RES_CABLE_node);
+                XmlNode WRITE_TEST_RESULT_node = doc.CreateElement("WRITE_TEST_RESULT");
+                Commands_node.AppendChild(WRITE_TEST_RESULT_node);
 
                 XmlNode WRITE_TEST_RESULT_command_node;
                 XmlNode WRITE_TEST_RESULT_timeout_node;
@@ -926,21 +926,21 @@ namespace SPT88TC
                 byte[] command_array20 = { 0x3A, 0x14, 0x00, 0x4E };
                 WRITE_TEST_RESULT_command_node = doc.CreateElement("COMMAND");
                 WRITE_TEST_RESULT_command_node.InnerText = Convert_ByteArray2String(command_array20);
-                MEASURE_RES_CABLE_node.AppendChild(WRITE_TEST_RESULT_command_node);
+                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_RESULT_command_node);
 
                 WRITE_TEST_RESULT_timeout_node = doc.CreateElement("TIMEOUT");
                 WRITE_TEST_RESULT_timeout_node.InnerText = "1000";
-                MEASURE_RES_CABLE_node.AppendChild(WRITE_TEST_RESULT_timeout_node);
+                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_RESULT_timeout_node);
 
                 WRITE_TEST_RESULT_retries_node = doc.CreateElement("RETRIES");
                 WRITE_TEST_RESULT_retries_node.InnerText = "3";
-                MEASURE_RES_CABLE_node.AppendChild(WRITE_TEST_RESULT_retries_node);
+                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_RESULT_retries_node);
 
                 #endregion 19-WRITE_TEST_RESULT
                 #region 20-WRITE_TEST_DATE
 
-                XmlNode WRITE_TEST_RESULT_node = doc.CreateElement("WRITE_TEST_DATE");
-                Commands_node.AppendChild(WRITE_TEST_RESULT_node);
+                XmlNode WRITE_TEST_DATE_node = doc.CreateElement("WRITE_TEST_DATE");
+                Commands_node.AppendChild(WRITE_TEST_DATE_node);
 
                 XmlNode WRITE_TEST_DATE_command_node;
                 XmlNode WRITE_TEST_DATE_timeout_node;
@@ -948,22 +948,22 @@ namespace SPT88TC
                 byte[] command_array21 = { 0x3A, 0x15 };
                 WRITE_TEST_DATE_command_node = doc.CreateElement("COMMAND");
                 WRITE_TEST_DATE_command_node.InnerText = Convert_ByteArray2String(command_array21);
-                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_DATE_command_node);
+                WRITE_TEST_DATE_node.AppendChild(WRITE_TEST_DATE_command_node);
 
                 WRITE_TEST_DATE_timeout_node = doc.CreateElement("TIMEOUT");
                 WRITE_TEST_DATE_timeout_node.InnerText = "1000";
-                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_DATE_timeout_node);
+                WRITE_TEST_DATE_node.AppendChild(WRITE_TEST_DATE_timeout_node);
 
                 WRITE_TEST_DATE_retries_node = doc.CreateElement("RETRIES");
                 WRITE_TEST_DATE_retries_node.InnerText = "3";
-                WRITE_TEST_RESULT_node.AppendChild(WRITE_TEST_DATE_retries_node);
+                WRITE_TEST_DATE_node.AppendChild(WRITE_TEST_DATE_retries_node);
 
                 #endregion 20-WRITE_TEST_DATE
 
                 #region 21-CALIB_VOLTAGE_REF
 
-                XmlNode WRITE_TEST_DATE_node = doc.CreateElement("CALIB_VOLTAGE_REF");
-                Commands_node.AppendChild(WRITE_TEST_DATE_node);
+                XmlNode CALIB_VOLTAGE_REF_node = doc.CreateElement("CALIB_VOLTAGE_REF");
+                Commands_node.AppendChild(CALIB_VOLTAGE_REF_node);
 
                 XmlNode CALIB_VOLTAGE_REF_command_node;
                 XmlNode CALIB_VOLTAGE_REF_timeout_node;
@@ -971,21 +971,21 @@ namespace SPT88TC
                 byte[] command_array22 = { 0x3A, 0x16, 0x00, 0x50 };
                 CALIB_VOLTAGE_REF_command_node = doc.CreateElement("COMMAND");
                 CALIB_VOLTAGE_REF_command_node.InnerText = Convert_ByteArray2String(command_array22);
-                WRITE_TEST_DATE_node.AppendChild(CALIB_VOLTAGE_REF_command_node);
+                CALIB_VOLTAGE_REF_node.AppendChild(CALIB_VOLTAGE_REF_command_node);
 
                 CALIB_VOLTAGE_REF_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_VOLTAGE_REF_timeout_node.InnerText = "1000";
-                WRITE_TEST_DATE_node.AppendChild(CALIB_VOLTAGE_REF_timeout_node);
+                CALIB_VOLTAGE_REF_node.AppendChild(CALIB_VOLTAGE_REF_timeout_node);
 
                 CALIB_VOLTAGE_REF_retries_node = doc.CreateElement("RETRIES");
                 CALIB_VOLTAGE_REF_retries_node.InnerText = "3";
-                WRITE_TEST_DATE_node.AppendChild(CALIB_VOLTAGE_REF_retries_node);
+                CALIB_VOLTAGE_REF_node.AppendChild(CALIB_VOLTAGE_REF_retries_node);
 
                 #endregion 21-CALIB_VOLTAGE_REF
                 #region 22-LOAD_DEFAULT
 
-                XmlNode CALIB_VOLTAGE_REF_node = doc.CreateElement("LOAD_DEFAULT");
-                Commands_node.AppendChild(CALIB_VOLTAGE_REF_node);
+                XmlNode LOAD_DEFAULT_node = doc.CreateElement("LOAD_DEFAULT");
+                Commands_node.AppendChild(LOAD_DEFAULT_node);
 
                 XmlNode LOAD_DEFAULT_command_node;
                 XmlNode LOAD_DEFAULT_timeout_node;
@@ -993,22 +993,22 @@ namespace SPT88TC
                 byte[] command_array23 = { 0x3A, 0x17, 0x00, 0x51 };
                 LOAD_DEFAULT_command_node = doc.CreateElement("COMMAND");
                 LOAD_DEFAULT_command_node.InnerText = Convert_ByteArray2String(command_array23);
-                CALIB_VOLTAGE_REF_node.AppendChild(LOAD_DEFAULT_command_node);
+                LOAD_DEFAULT_node.AppendChild(LOAD_DEFAULT_command_node);
 
                 LOAD_DEFAULT_timeout_node = doc.CreateElement("TIMEOUT");
                 LOAD_DEFAULT_timeout_node.InnerText = "1000";
-                CALIB_VOLTAGE_REF_node.AppendChild(LOAD_DEFAULT_timeout_node);
+                LOAD_DEFAULT_node.AppendChild(LOAD_DEFAULT_timeout_node);
 
                 LOAD_DEFAULT_retries_node = doc.CreateElement("RETRIES");
                 LOAD_DEFAULT_retries_node.InnerText = "3";
-                CALIB_VOLTAGE_REF_node.AppendChild(LOAD_DEFAULT_retries_node);
+                LOAD_DEFAULT_node.AppendChild(LOAD_DEFAULT_retries_node);
 
                 #endregion 22-LOAD_DEFAULT
 
                 #region 23-CALIB_ADC_POINT_1
 
-                XmlNode LOAD_DEFAULT_node = doc.CreateElement("CALIB_ADC_POINT_1");
-                Commands_node.AppendChild(LOAD_DEFAULT_node);
+                XmlNode CALIB_ADC_POINT_1_node = doc.CreateElement("CALIB_ADC_POINT_1");
+                Commands_node.AppendChild(CALIB_ADC_POINT_1_node);
 
                 XmlNode CALIB_ADC_POINT_1_command_node;
                 XmlNode CALIB_ADC_POINT_1_timeout_node;
@@ -1016,21 +1016,21 @@ namespace SPT88TC
                 byte[] command_array24 = { 0x3A, 0x24, 0x00, 0x5E };
                 CALIB_ADC_POINT_1_command_node = doc.CreateElement("COMMAND");
                 CALIB_ADC_POINT_1_command_node.InnerText = Convert_ByteArray2String(command_array24);
-                LOAD_DEFAULT_node.AppendChild(CALIB_ADC_POINT_1_command_node);
+                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_1_command_node);
 
                 CALIB_ADC_POINT_1_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_ADC_POINT_1_timeout_node.InnerText = "5000";
-                LOAD_DEFAULT_node.AppendChild(CALIB_ADC_POINT_1_timeout_node);
+                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_1_timeout_node);
 
                 CALIB_ADC_POINT_1_retries_node = doc.CreateElement("RETRIES");
                 CALIB_ADC_POINT_1_retries_node.InnerText = "3";
-                LOAD_DEFAULT_node.AppendChild(CALIB_ADC_POINT_1_retries_node);
+                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_1_retries_node);
 
                 #endregion 23-CALIB_ADC_POINT_1
                 #region 24-CALIB_ADC_POINT_2
 
-                XmlNode CALIB_ADC_POINT_1_node = doc.CreateElement("CALIB_ADC_POINT_2");
-                Commands_node.AppendChild(CALIB_ADC_POINT_1_node);
+                XmlNode CALIB_ADC_POINT_2_node = doc.CreateElement("CALIB_ADC_POINT_2");
+                Commands_node.AppendChild(CALIB_ADC_POINT_2_node);
 
                 XmlNode CALIB_ADC_POINT_2_command_node;
                 XmlNode CALIB_ADC_POINT_2_timeout_node;
@@ -1038,22 +1038,22 @@ namespace SPT88TC
                 byte[] command_array25 = { 0x3A, 0x25, 0x00, 0x5F };
                 CALIB_ADC_POINT_2_command_node = doc.CreateElement("COMMAND");
                 CALIB_ADC_POINT_2_command_node.InnerText = Convert_ByteArray2String(command_array25);
-                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_2_command_node);
+                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_2_command_node);
 
                 CALIB_ADC_POINT_2_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_ADC_POINT_2_timeout_node.InnerText = "5000";
-                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_2_timeout_node);
+                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_2_timeout_node);
 
                 CALIB_ADC_POINT_2_retries_node = doc.CreateElement("RETRIES");
                 CALIB_ADC_POINT_2_retries_node.InnerText = "3";
-                CALIB_ADC_POINT_1_node.AppendChild(CALIB_ADC_POINT_2_retries_node);
+                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_2_retries_node);
 
                 #endregion 24-CALIB_ADC_POINT_2
 
                 #region 25-CALIB_ADC_POINT_3
 
-                XmlNode CALIB_ADC_POINT_2_node = doc.CreateElement("CALIB_ADC_POINT_3");
-                Commands_node.AppendChild(CALIB_ADC_POINT_2_node);
+                XmlNode CALIB_ADC_POINT_3_node = doc.CreateElement("CALIB_ADC_POINT_3");
+                Commands_node.AppendChild(CALIB_ADC_POINT_3_node);
 
                 XmlNode CALIB_ADC_POINT_3_command_node;
                 XmlNode CALIB_ADC_POINT_3_timeout_node;
@@ -1061,22 +1061,22 @@ namespace SPT88TC
                 byte[] command_array26 = { 0x3A, 0x26, 0x00, 0x60 };
                 CALIB_ADC_POINT_3_command_node = doc.CreateElement("COMMAND");
                 CALIB_ADC_POINT_3_command_node.InnerText = Convert_ByteArray2String(command_array26);
-                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_3_command_node);
+                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_3_command_node);
 
                 CALIB_ADC_POINT_3_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_ADC_POINT_3_timeout_node.InnerText = "5000";
-                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_3_timeout_node);
+                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_3_timeout_node);
 
                 CALIB_ADC_POINT_3_retries_node = doc.CreateElement("RETRIES");
                 CALIB_ADC_POINT_3_retries_node.InnerText = "3";
-                CALIB_ADC_POINT_2_node.AppendChild(CALIB_ADC_POINT_3_retries_node);
+                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_3_retries_node);
 
                 #endregion 25-CALIB_ADC_POINT_3
 
                 #region 26-CALIB_ADC_POINT_4
 
-                XmlNode CALIB_ADC_POINT_3_node = doc.CreateElement("CALIB_ADC_POINT_4");
-                Commands_node.AppendChild(CALIB_ADC_POINT_3_node);
+                XmlNode CALIB_ADC_POINT_4_node = doc.CreateElement("CALIB_ADC_POINT_4");
+                Commands_node.AppendChild(CALIB_ADC_POINT_4_node);
 
                 XmlNode CALIB_ADC_POINT_4_command_node;
                 XmlNode CALIB_ADC_POINT_4_timeout_node;
@@ -1084,15 +1084,15 @@ namespace SPT88TC
                 byte[] command_array27 = { 0x3A, 0x27, 0x00, 0x61 };
                 CALIB_ADC_POINT_4_command_node = doc.CreateElement("COMMAND");
                 CALIB_ADC_POINT_4_command_node.InnerText = Convert_ByteArray2String(command_array27);
-                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_4_command_node);
+                CALIB_ADC_POINT_4_node.AppendChild(CALIB_ADC_POINT_4_command_node);
 
                 CALIB_ADC_POINT_4_timeout_node = doc.CreateElement("TIMEOUT");
                 CALIB_ADC_POINT_4_timeout_node.InnerText = "5000";
-                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_4_timeout_node);
+                CALIB_ADC_POINT_4_node.AppendChild(CALIB_ADC_POINT_4_timeout_node);
 
                 CALIB_ADC_POINT_4_retries_node = doc.CreateElement("RETRIES");
                 CALIB_ADC_POINT_4_retries_node.InnerText = "3";
-                CALIB_ADC_POINT_3_node.AppendChild(CALIB_ADC_POINT_4_retries_node);
+                CALIB_ADC_POINT_4_node.AppendChild(CALIB_ADC_POINT_4_retries_node);
 
                 #endregion 26-CALIB_ADC_POINT_4
 
@@ -1147,25 +1147,25 @@ namespace SPT88TC
                 SaveAs_node.InnerText = "Save As";
                 Root.AppendChild(SaveAs_node);
 
-                XmlNode SerialPort_node = doc.CreateElement("CLOSE");
-                SerialPort_node.InnerText = "End";
-                Root.AppendChild(SerialPort_node);
+                XmlNode Close_node = doc.CreateElement("CLOSE");
+                Close_node.InnerText = "End";
+                Root.AppendChild(Close_node);
 
                 XmlNode Tools_node = doc.CreateElement("TOOLS");
                 Tools_node.InnerText = "Tools";
                 Root.AppendChild(Tools_node);
 
-                XmlNode SerialSettings_node = doc.CreateElement("GET_CONFIG");
-                SerialSettings_node.InnerText = "Read Configuration";
-                Root.AppendChild(SerialSettings_node);
+                XmlNode Device_menu_node = doc.CreateElement("GET_CONFIG");
+                Device_menu_node.InnerText = "Read Configuration";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEND_CONFIG");
-                SerialSettings_node.InnerText = "Write Configuration";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEND_CONFIG");
+                Device_menu_node.InnerText = "Write Configuration";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEARCH_CONNECT");
-                SerialSettings_node.InnerText = "Search and Connect";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEARCH_CONNECT");
+                Device_menu_node.InnerText = "Search and Connect";
+                Root.AppendChild(Device_menu_node);
 
                 XmlNode Transmitter_Calibration_node = doc.CreateElement("TRANS_CALIB");
                 Transmitter_Calibration_node.InnerText = "Transmitter Calibration";
@@ -1705,25 +1705,25 @@ namespace SPT88TC
                 SaveAs_node.InnerText = "Guardar Como...";
                 Root.AppendChild(SaveAs_node);
 
-                XmlNode SerialPort_node = doc.CreateElement("CLOSE");
-                SerialPort_node.InnerText = "Fechar";
-                Root.AppendChild(SerialPort_node);
+                XmlNode Close_node = doc.CreateElement("CLOSE");
+                Close_node.InnerText = "Fechar";
+                Root.AppendChild(Close_node);
 
                 XmlNode Tools_node = doc.CreateElement("TOOLS");
                 Tools_node.InnerText = "Ferramentas";
                 Root.AppendChild(Tools_node);
 
-                XmlNode SerialSettings_node = doc.CreateElement("GET_CONFIG");
-                SerialSettings_node.InnerText = "Ler";
-                Root.AppendChild(SerialSettings_node);
+                XmlNode Device_menu_node = doc.CreateElement("GET_CONFIG");
+                Device_menu_node.InnerText = "Ler";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEND_CONFIG");
-                SerialSettings_node.InnerText = "Escrever";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEND_CONFIG");
+                Device_menu_node.InnerText = "Escrever";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEARCH_CONNECT");
-                SerialSettings_node.InnerText = "Procurar e Ligar";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEARCH_CONNECT");
+                Device_menu_node.InnerText = "Procurar e Ligar";
+                Root.AppendChild(Device_menu_node);
 
                 XmlNode Themes_node = doc.CreateElement("THEMES");
                 Themes_node.InnerText = "Temas";
@@ -2298,25 +2298,25 @@ namespace SPT88TC
                 SaveAs_node.InnerText = "Guardar Como...";
                 Root.AppendChild(SaveAs_node);
 
-                XmlNode SerialPort_node = doc.CreateElement("CLOSE");
-                SerialPort_node.InnerText = "Cerrar";
-                Root.AppendChild(SerialPort_node);
+                XmlNode Close_node = doc.CreateElement("CLOSE");
+                Close_node.InnerText = "Cerrar";
+                Root.AppendChild(Close_node);
 
                 XmlNode Tools_node = doc.CreateElement("TOOLS");
                 Tools_node.InnerText = "Herramientas";
                 Root.AppendChild(Tools_node);
 
-                XmlNode SerialSettings_node = doc.CreateElement("GET_CONFIG");
-                SerialSettings_node.InnerText = "Leer";
-                Root.AppendChild(SerialSettings_node);
+                XmlNode Device_menu_node = doc.CreateElement("GET_CONFIG");
+                Device_menu_node.InnerText = "Leer";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEND_CONFIG");
-                SerialSettings_node.InnerText = "Escribir";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEND_CONFIG");
+                Device_menu_node.InnerText = "Escribir";
+                Root.AppendChild(Device_menu_node);
 
-                SerialSettings_node = doc.CreateElement("SEARCH_CONNECT");
-                SerialSettings_node.InnerText = "Buscar y Conectarse";
-                Root.AppendChild(SerialSettings_node);
+                Device_menu_node = doc.CreateElement("SEARCH_CONNECT");
+                Device_menu_node.InnerText = "Buscar y Conectarse";
+                Root.AppendChild(Device_menu_node);
 
                 XmlNode Transmitter_Calibration_node = doc.CreateElement("TRANS_CALIB");
                 Transmitter_Calibration_node.InnerText = "Calibración del transmisor";
