@@ -35,8 +35,8 @@ namespace Transmitter_Config
         
         private Xml_DataBase DB;
         private Functions General_Functions;
-        private SPT88PT.SPT88PT THP101TransmitterConf;
-        private SPT88PT.SPT88PT_Toolbar THP101TransmitterToolbar;
+        private SPT88PT.SPT88PT SPT88PTTransmitterConf;
+        private SPT88PT.SPT88PT_Toolbar SPT88PTTransmitterToolbar;
         private SPT88TC.SPT88TC SPT88TCTransmitterConf;
         private SPT88TC.SPT88TC_Toolbar SPT88TCTransmitterToolbar;
         String appPath;
@@ -242,10 +242,10 @@ namespace Transmitter_Config
             DB.Copy_Serial_Port_Name();
 
 
-            THP101TransmitterConf = new SPT88PT.SPT88PT(SPT88PT.Device_Models.SPT_88PT);
-            THP101TransmitterToolbar = new SPT88PT.SPT88PT_Toolbar(THP101TransmitterConf);
-            AddDeviceControls(THP101TransmitterToolbar, THP101TransmitterConf);
-            THP101TransmitterConf.FileNameChanged += new SPT88PT.SPT88PT.FileOpened_Handler(TransmitterUniversalConf_FileOpened);
+            SPT88PTTransmitterConf = new SPT88PT.SPT88PT(SPT88PT.Device_Models.SPT_88PT);
+            SPT88PTTransmitterToolbar = new SPT88PT.SPT88PT_Toolbar(SPT88PTTransmitterConf);
+            AddDeviceControls(SPT88PTTransmitterToolbar, SPT88PTTransmitterConf);
+            SPT88PTTransmitterConf.FileNameChanged += new SPT88PT.SPT88PT.FileOpened_Handler(TransmitterUniversalConf_FileOpened);
 
 
 
@@ -363,8 +363,8 @@ namespace Transmitter_Config
         private void HideProgramControls()
         {
             //SPT88PT
-            THP101TransmitterConf.Visibility = Visibility.Hidden;
-            THP101TransmitterToolbar.Visibility = Visibility.Hidden;
+            SPT88PTTransmitterConf.Visibility = Visibility.Hidden;
+            SPT88PTTransmitterToolbar.Visibility = Visibility.Hidden;
 
             
             //SPT88TC
@@ -386,8 +386,8 @@ namespace Transmitter_Config
 
             if (ModelSelected.Replace('-', '_') == Device_Models.SPT_88PT.ToString())
             {
-                THP101TransmitterConf.Visibility = Visibility.Visible;
-                THP101TransmitterToolbar.Visibility = Visibility.Visible;
+                SPT88PTTransmitterConf.Visibility = Visibility.Visible;
+                SPT88PTTransmitterToolbar.Visibility = Visibility.Visible;
             }
             else if (ModelSelected.Replace('-', '_') == Device_Models.SPT_88TC.ToString())
             {
@@ -462,9 +462,9 @@ namespace Transmitter_Config
 
 
             MenuItem Sender = (MenuItem)sender;
-            string Szt = (string)Sender.Header;
+            string language = (string)Sender.Header;
             
-            Set_Languages(Szt);
+            Set_Languages(language);
             
         }
 
@@ -715,7 +715,7 @@ namespace Transmitter_Config
             switch (Model)
             {
                 case Device_Models.SPT_88PT:
-                    if (THP101TransmitterConf.Search_Connect() == SPT88PT.Func_Return.DEVICE_FOUND) 
+                    if (SPT88PTTransmitterConf.Search_Connect() == SPT88PT.Func_Return.DEVICE_FOUND) 
                         SearchAndSelectTreeViewItem(Model.ToString());
                     break;
                 case Device_Models.SPT_88TC:
@@ -737,10 +737,10 @@ namespace Transmitter_Config
             {
                 foreach (TreeViewItem childItem in item.Items)
                 {
-                    foreach (TreeViewItem intem in childItem.Items)
+                    foreach (TreeViewItem modelItem in childItem.Items)
                     {
-                        if (((TextBlock)((StackPanel)intem.Header).Children[1]).Text.Replace('-', '_') == Item2Search.Replace('-', '_').ToUpper())
-                            Found = ExpandAndSelectItem(childItem, intem);
+                        if (((TextBlock)((StackPanel)modelItem.Header).Children[1]).Text.Replace('-', '_') == Item2Search.Replace('-', '_').ToUpper())
+                            Found = ExpandAndSelectItem(childItem, modelItem);
                     }
                     
                 } 
@@ -768,16 +768,16 @@ namespace Transmitter_Config
 
                     if (Model_file.Replace('-', '_') == (Device_Models.SPT_88PT.ToString().ToUpper()))
                     {
-                        THP101TransmitterConf.Visibility = Visibility.Visible;
-                        THP101TransmitterToolbar.Visibility = Visibility.Visible;
-                        if (THP101TransmitterConf.allConfigsSaved() == false)
+                        SPT88PTTransmitterConf.Visibility = Visibility.Visible;
+                        SPT88PTTransmitterToolbar.Visibility = Visibility.Visible;
+                        if (SPT88PTTransmitterConf.allConfigsSaved() == false)
                         {
-                            string currentOpenedFileName = THP101TransmitterConf.GetFileName();
+                            string currentOpenedFileName = SPT88PTTransmitterConf.GetFileName();
                             MessageBoxResult unsavedPromtResult = FileOpenOrUnsaved(currentOpenedFileName);
                             
                             if (unsavedPromtResult == MessageBoxResult.Yes)//yes
                             {
-                                if (THP101TransmitterConf.Save_Configuration() != SPT88PT.Func_Return.FILE_SAVED)
+                                if (SPT88PTTransmitterConf.Save_Configuration() != SPT88PT.Func_Return.FILE_SAVED)
                                     return;
                             }
                             else if (unsavedPromtResult == MessageBoxResult.Cancel)//promt cancelled
@@ -786,7 +786,7 @@ namespace Transmitter_Config
                             }
                         }
 
-                        THP101TransmitterConf.OpenConfiguration(dlg.FileName, dlg.SafeFileName);
+                        SPT88PTTransmitterConf.OpenConfiguration(dlg.FileName, dlg.SafeFileName);
                         SearchAndSelectTreeViewItem(Model_file);
                     }
                     else if (Model_file.Replace('-', '_') == (Device_Models.SPT_88TC.ToString().ToUpper()))
@@ -986,9 +986,9 @@ namespace Transmitter_Config
             DB.Set_Language_Selected(language);
             Set_Strings2User();
 
-           THP101TransmitterConf.Set_Language(language);
-            THP101TransmitterToolbar.Set_Strings2User();
-            THP101TransmitterConf.Set_Strings2User();
+           SPT88PTTransmitterConf.Set_Language(language);
+            SPT88PTTransmitterToolbar.Set_Strings2User();
+            SPT88PTTransmitterConf.Set_Strings2User();
            SPT88TCTransmitterConf.Set_Language(language);
             SPT88TCTransmitterToolbar.Set_Strings2User();
             SPT88TCTransmitterConf.Set_Strings2User();

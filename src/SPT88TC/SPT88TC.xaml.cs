@@ -79,7 +79,7 @@ namespace SPT88TC
             
 
             InitializeComponent();
-            ConfigChanged += new ConfigChangedHandler(TEKHD001_ConfigChanged);
+            ConfigChanged += new ConfigChangedHandler(SPT88TC_ConfigChanged);
             try
             {
                 if (WorkingModel != Device_Models.NONE)
@@ -211,7 +211,7 @@ namespace SPT88TC
         }
 
 
-        private void TEKHD001_ConfigChanged()
+        private void SPT88TC_ConfigChanged()
         {
             if (FileOpen == true)
             {

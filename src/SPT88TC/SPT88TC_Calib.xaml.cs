@@ -328,8 +328,8 @@ namespace SPT88TC
 
             if (ret[0] != 0)
             {
-                float offset = BitConverter.ToSingle(new byte[] { ret[3], ret[4], ret[5], ret[6] }, 0);
-                txt_gain.Text = offset.ToString("F4", System.Globalization.CultureInfo.CurrentCulture);
+                float gain = BitConverter.ToSingle(new byte[] { ret[3], ret[4], ret[5], ret[6] }, 0);
+                txt_gain.Text = gain.ToString("F4", System.Globalization.CultureInfo.CurrentCulture);
             }
             else
             {
@@ -337,7 +337,7 @@ namespace SPT88TC
             }
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnPoint3_Click(object sender, RoutedEventArgs e)
         {
             byte[] ret;
 
@@ -347,8 +347,8 @@ namespace SPT88TC
 
             if (ret[0] != 0)
             {
-                float offset = BitConverter.ToSingle(new byte[] { ret[3], ret[4], ret[5], ret[6] }, 0);
-                txt_gain_2.Text = offset.ToString("F4", System.Globalization.CultureInfo.CurrentCulture);
+                float gain = BitConverter.ToSingle(new byte[] { ret[3], ret[4], ret[5], ret[6] }, 0);
+                txt_gain_2.Text = gain.ToString("F4", System.Globalization.CultureInfo.CurrentCulture);
             }
             else
             {
