@@ -387,7 +387,7 @@ namespace Transmitter_Config
         public Device_Models FindDevice(string[] SerialPortsList)
         {
             Device_Models temp = Device_Models.NONE;
-            Device_Info_struct Device_Info = new Device_Info_struct();
+            Device_Info_struct Device_Info;
             try
             {
 
@@ -422,8 +422,7 @@ namespace Transmitter_Config
             string temp_port = SerialPortName.Substring(0, pos);
             int temp_baudrate = Convert.ToInt32(SerialPortName.Substring(pos + 1));
 
-            My_Serial_Port.My_Serial_Port_conf.Serial_Settings temp_settings = new My_Serial_Port.My_Serial_Port_conf.Serial_Settings();
-            temp_settings = Serial_Port.Read_Settings_File();
+            My_Serial_Port.My_Serial_Port_conf.Serial_Settings temp_settings = Serial_Port.Read_Settings_File();
 
             temp_settings.Baudrate = temp_baudrate;
             temp_settings.ReadTimeout = 1000;

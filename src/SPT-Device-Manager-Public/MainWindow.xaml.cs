@@ -127,8 +127,8 @@ namespace Transmitter_Config
 
             grpBox_Trans_Models.Header = DB.Get_Translation_Phrase("TRANS_MODEL");
             String[] Device_Families = DB.Get_Device_Families();
-            TreeViewItem Device_Family = new TreeViewItem();
-            TreeViewItem Device_Group = new TreeViewItem();
+            TreeViewItem Device_Family;
+            TreeViewItem Device_Group;
             for (int i = 0; i < Device_Families.Length; i++)
             {
                 Device_Family = addTreeviewItem(this.TreeView_Model, "", DB.Get_Translation_Phrase(Device_Families[i]));
@@ -447,7 +447,7 @@ namespace Transmitter_Config
                     }
                 }
             }
-            catch (Exception exp) { }
+            catch { }
 
             return false;
         }
@@ -567,15 +567,13 @@ namespace Transmitter_Config
 
         private TreeViewItem addTreeviewItem(TreeView Parent, String ImagePath, String Header)
         {
-            TreeViewItem newitem = new TreeViewItem();
-            newitem = (TreeViewItem)addTreeViewItemCommon(ImagePath, Header);
+            TreeViewItem newitem = (TreeViewItem)addTreeViewItemCommon(ImagePath, Header);
             Parent.Items.Add(newitem);
             return newitem;
         }
         private TreeViewItem addTreeviewItem(TreeViewItem Parent, String ImagePath, String Header)
         {
-            TreeViewItem newitem = new TreeViewItem();
-            newitem = (TreeViewItem)addTreeViewItemCommon(ImagePath, Header);
+            TreeViewItem newitem = (TreeViewItem)addTreeViewItemCommon(ImagePath, Header);
             Parent.Items.Add(newitem);
             return newitem;
         }
@@ -617,7 +615,7 @@ namespace Transmitter_Config
             img.Effect = newEffect;
 
             }
-            catch (Exception ex) { }
+            catch { }
             
             TextBlock txtblk = new TextBlock();
             txtblk.Margin = new Thickness(6, 2, 2, 2);
@@ -753,7 +751,6 @@ namespace Transmitter_Config
             try
             {
                 Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
-                DialogResultConverter msgb = new DialogResultConverter();
                 dlg.CheckPathExists = true;
                 dlg.DefaultExt = ".xml";
                 dlg.Filter = "XML files|*.xml";
@@ -893,7 +890,7 @@ namespace Transmitter_Config
                     }
                 }
             }
-            catch (Exception ex)
+            catch
             {
                 return null;
 
@@ -941,7 +938,6 @@ namespace Transmitter_Config
             {
                 TreeViewItem treeDeviceFamily = (TreeViewItem)TreeView_Model.Items[i];
                 StackPanel stackPanel = (StackPanel)treeDeviceFamily.Header;
-                UIElementCollection uiCols = stackPanel.Children;
                 TextBlock txtBlock = (TextBlock)stackPanel.Children[1];
                 txtBlock.Text = DB.Get_Translation_Phrase(Device_Families[i]);
 
@@ -952,7 +948,6 @@ namespace Transmitter_Config
                 {
                     TreeViewItem treeDeviceGroup = (TreeViewItem)treeDeviceFamily.Items[j];
                     StackPanel stakcPanel = (StackPanel)treeDeviceGroup.Header;
-                    UIElementCollection collections = stakcPanel.Children;
                     TextBlock textBlock = (TextBlock)stakcPanel.Children[1];
                     textBlock.Text = DB.Get_Translation_Phrase(Device_Groups[j]);
                 }
@@ -960,9 +955,9 @@ namespace Transmitter_Config
 
             //Buttons Toolbar
             ItemCollection myCollection = toolBar_Global.Items;
-            Button btn = new Button();
-            DockPanel pnl_dock = new DockPanel();
-            TextBlock lbl = new TextBlock();
+            Button btn;
+            DockPanel pnl_dock;
+            TextBlock lbl;
 
             btn = (Button)myCollection[0];
             pnl_dock = (DockPanel)btn.Content;
@@ -1076,8 +1071,7 @@ namespace Transmitter_Config
 
         private void newLabel_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            TextBlock textBlock = new TextBlock();
-            textBlock = (TextBlock)sender;
+            TextBlock textBlock = (TextBlock)sender;
 
 
             textBlock.Foreground = System.Windows.Media.Brushes.Black;
@@ -1089,8 +1083,7 @@ namespace Transmitter_Config
 
         private void newLabel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            TextBlock textBlock = new TextBlock();
-            textBlock = (TextBlock)sender;
+            TextBlock textBlock = (TextBlock)sender;
 
             textBlock.FontWeight = FontWeights.SemiBold;
             textBlock.Foreground = Brushes.Blue;
@@ -1108,7 +1101,6 @@ namespace Transmitter_Config
         {
             TextDecoration tb = new TextDecoration();
 
-            Pen p = new Pen();
             tb.Pen = new System.Windows.Media.Pen(System.Windows.Media.Brushes.Gray, 1);
             tb.PenThicknessUnit = TextDecorationUnit.FontRecommended;
 
@@ -1140,12 +1132,11 @@ namespace Transmitter_Config
         {
             
             
-            Image productImage = new Image();
-            productImage = (Image)sender;
+            Image productImage = (Image)sender;
 
             try
             {
-                String productLink = DB.GetProductLink(productImage.Name.ToString().ToUpper());
+                String productLink = DB.GetProductLink(productImage.Name.ToUpper());
                 if (productLink != null)
                     Process.Start(productLink);
             }

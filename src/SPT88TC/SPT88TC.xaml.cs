@@ -88,7 +88,7 @@ namespace SPT88TC
 
                     if (System.IO.File.Exists(appPath + ProdutcsPath + WorkingModel + ".png"))
                     {
-                        imageProd.Source = (System.Windows.Media.ImageSource)Functions.LoadImageFromFile(appPath + ProdutcsPath + WorkingModel + ".png");
+                        imageProd.Source = Functions.LoadImageFromFile(appPath + ProdutcsPath + WorkingModel + ".png");
 
                     }
 
@@ -99,8 +99,7 @@ namespace SPT88TC
                     DropShadowEffect myDropShadowEffect = new DropShadowEffect();
 
                     // Set the color of the shadow to Black.
-                    Color myShadowColor = new Color();
-                    myShadowColor = Colors.Black;
+                    Color myShadowColor = Colors.Black;
                     myDropShadowEffect.Color = myShadowColor;
 
                     myDropShadowEffect.BlurRadius = 10.0;
@@ -174,8 +173,8 @@ namespace SPT88TC
                 UpDown_Curr_Min.Minimum = this.UpDown_Curr_Max.Minimum = Current_limits.current_min;
                 UpDown_Curr_Min.Maximum = this.UpDown_Curr_Max.Maximum = Current_limits.current_max;
                 UpDown_CurrOffset_PT100.Value = 0;
-                UpDown_CurrOffset_PT100.Maximum = (Decimal)Offset_Current_Limits.offset_max;
-                UpDown_CurrOffset_PT100.Minimum = (Decimal)Offset_Current_Limits.offset_min;
+                UpDown_CurrOffset_PT100.Maximum = Offset_Current_Limits.offset_max;
+                UpDown_CurrOffset_PT100.Minimum = Offset_Current_Limits.offset_min;
                 UpDown_DownScale_Error.Maximum = UpDown_Down_Limit.Maximum = Error_limits.error_Down_maximum;
                 UpDown_DownScale_Error.Minimum = UpDown_Down_Limit.Minimum = Error_limits.error_Down_minimum;
 
@@ -286,8 +285,7 @@ namespace SPT88TC
             {
                 this.SetControlInactive();
                 double temp;
-                SPT88TC_Functions.Device_Info_struct Device_strt = new SPT88TC_Functions.Device_Info_struct();
-                    Device_strt = Functions.Get_Device_Info();
+                SPT88TC_Functions.Device_Info_struct Device_strt = Functions.Get_Device_Info();
 
                 if (Validate_Model(Device_strt.Model_String) == Func_Return.DEVICE_FOUND)
                 {
@@ -497,8 +495,8 @@ namespace SPT88TC
             try
             {
                 ConfigChanged();
-                if (UpDown_DownScale_Error.Value == 4) { UpDown_DownScale_Error.Value = (Decimal)20.1; }
-                else if (UpDown_DownScale_Error.Value == 20) { UpDown_DownScale_Error.Value = (Decimal)3.9; }
+                if (UpDown_DownScale_Error.Value == 4) { UpDown_DownScale_Error.Value = 20.1m; }
+                else if (UpDown_DownScale_Error.Value == 20) { UpDown_DownScale_Error.Value = 3.9m; }
             }
             catch { }
         } 
@@ -529,10 +527,8 @@ namespace SPT88TC
         {
             try
             {
-                SPT88TC_Functions.Device_Info_struct Device_strt = new SPT88TC_Functions.Device_Info_struct();
-
                 // Get Model
-                Device_strt = Functions.Get_Device_Info();
+                SPT88TC_Functions.Device_Info_struct Device_strt = Functions.Get_Device_Info();
                 if (Device_strt.Model_String != Device_Models.NONE)
                 {
                     Func_Return Read = Read_Configuration();
@@ -558,8 +554,7 @@ namespace SPT88TC
 
             SetControlInactive();
             // Get Model
-            SPT88TC_Functions.Device_Info_struct Device_strt = new SPT88TC_Functions.Device_Info_struct();
-            Device_strt = Functions.Get_Device_Info();
+            SPT88TC_Functions.Device_Info_struct Device_strt = Functions.Get_Device_Info();
             Func_Return validModel = this.Validate_Model(Device_strt.Model_String);
             if (validModel != Func_Return.DEVICE_FOUND)
             {
@@ -578,7 +573,6 @@ namespace SPT88TC
                     int Index = 0;
                     foreach (var item in cmbBox_Sensor_Type.Items)
                     {
-                        ComboBoxItem cboitem = (ComboBoxItem)cmbBox_Sensor_Type.ItemContainerGenerator.ContainerFromItem(item);
                         if (item.ToString() == Functions.Get_Translation_Phrase(Transmitter_strt.Sensor_Type.ToString()))
                         {
                             cmbBox_Sensor_Type.SelectedIndex = Index;
@@ -613,9 +607,9 @@ namespace SPT88TC
                 }
                 Load_grid();
                 this.txtBox_Trans_Descritpion.Text = Transmitter_strt.Descriptor;
-                this.UpDown_TimeRefresh.Value = (int)Transmitter_strt.Refresh_Time;
-                this.UpDown_Temp_Max.Value = (int)Transmitter_strt.Temp_Max;
-                this.UpDown_Temp_Min.Value = (int)Transmitter_strt.Temp_Min;
+                this.UpDown_TimeRefresh.Value = Transmitter_strt.Refresh_Time;
+                this.UpDown_Temp_Max.Value = Transmitter_strt.Temp_Max;
+                this.UpDown_Temp_Min.Value = Transmitter_strt.Temp_Min;
                 this.UpDown_Curr_Max.Value = ((Transmitter_strt.Curr_Max) / 10);
                 this.UpDown_Curr_Min.Value = ((Transmitter_strt.Curr_Min) / 10);
                 this.chkBox_Invert_Output_PT100.IsChecked = Transmitter_strt.InvertOutput;
@@ -723,23 +717,23 @@ namespace SPT88TC
 
                 temp = Convert.ToInt32(UpDown_Curr_Min.Value * 10);
 
-                Transmitter.Curr_Min = (Byte)Convert.ToByte(temp);
+                Transmitter.Curr_Min = Convert.ToByte(temp);
                 temp = Convert.ToInt32(UpDown_Curr_Max.Value * 10);
-                Transmitter.Curr_Max = (Byte)Convert.ToByte(temp);
+                Transmitter.Curr_Max = Convert.ToByte(temp);
                 temp = Convert.ToInt32(UpDown_CurrOffset_PT100.Value * 10);
-                Transmitter.Current_Offset = (sbyte)Convert.ToSByte(temp);
+                Transmitter.Current_Offset = Convert.ToSByte(temp);
                 temp = Convert.ToInt32(UpDown_Down_Limit.Value * 10);
-                Transmitter.Curr_Out_Lower_Limit = (Byte)Convert.ToByte(temp);
+                Transmitter.Curr_Out_Lower_Limit = Convert.ToByte(temp);
                 temp = Convert.ToInt32(UpDown_UP_Limit.Value * 10);
-                Transmitter.Curr_Out_Upper_Limit = (Byte)Convert.ToByte(temp);
+                Transmitter.Curr_Out_Upper_Limit = Convert.ToByte(temp);
                 temp = Convert.ToInt32(UpDown_UPScale_Error.Value * 10);
-                Transmitter.Curr_Fault_Error = (Byte)Convert.ToByte(temp);
+                Transmitter.Curr_Fault_Error = Convert.ToByte(temp);
                 //Invert output
-                if (chkBox_Invert_Output_PT100.IsChecked == true) { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte | 0x08); Transmitter.InvertOutput = true; }
-                else { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte & 0xF7); Transmitter.InvertOutput = false; }
+                if (chkBox_Invert_Output_PT100.IsChecked == true) { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte | SPT88TC_Functions.INVERT_OUTPUT_MASK); Transmitter.InvertOutput = true; }
+                else { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte & SPT88TC_Functions.NO_INVERT_OUTPUT_MASK); Transmitter.InvertOutput = false; }
                 //Activate NAMUR
-                if (chk_Namur.IsChecked == true) { Transmitter.Calibration_byte = (Byte)((Transmitter.Calibration_byte) | 0x20); Transmitter.NAMUR_Activate = true; }
-                else { Transmitter.Calibration_byte = (Byte)((Transmitter.Calibration_byte) & 0xDF); Transmitter.NAMUR_Activate = false; }
+                if (chk_Namur.IsChecked == true) { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte | SPT88TC_Functions.NAMUR_STANDARD_MASK); Transmitter.NAMUR_Activate = true; }
+                else { Transmitter.Calibration_byte = (Byte)(Transmitter.Calibration_byte & SPT88TC_Functions.NO_NAMUR_STANDARD_MASK); Transmitter.NAMUR_Activate = false; }
             }
             catch (Exception e)
             {
@@ -757,8 +751,7 @@ namespace SPT88TC
             Func_Return result;
 
             // Get Model
-            SPT88TC_Functions.Device_Info_struct Device_strt = new SPT88TC_Functions.Device_Info_struct();
-            Device_strt = Functions.Get_Device_Info();
+            SPT88TC_Functions.Device_Info_struct Device_strt = Functions.Get_Device_Info();
             Func_Return validModel = this.Validate_Model(Device_strt.Model_String);
             if (validModel != Func_Return.DEVICE_FOUND)
             {
@@ -800,8 +793,7 @@ namespace SPT88TC
         /// </summary>
         public Func_Return Load_Default_Settings()
         {
-            Func_Return Return = Functions.Load_default_settings();
-            return Return;
+            return Functions.Load_default_settings();
         }
         /// <summary>
         /// Saves the configuration to the file.
@@ -833,7 +825,6 @@ namespace SPT88TC
             try
             {
                 SaveFileDialog SaveDialog = new SaveFileDialog();
-                new DialogResultConverter();
                 SaveDialog.CheckPathExists = true;
                 SaveDialog.DefaultExt = ".xml";
                 SaveDialog.Filter = "XML files|*.xml";
@@ -879,7 +870,6 @@ namespace SPT88TC
 
 
                 OpenFileDialog OpenDialog = new OpenFileDialog();
-                new DialogResultConverter();
                 OpenDialog.CheckPathExists = true;
                 OpenDialog.DefaultExt = ".xml";
                 OpenDialog.Filter = "XML files|*.xml";
@@ -924,7 +914,7 @@ namespace SPT88TC
                 this.txtFileName.Text = FileName;
                 this.FileSaved = true;
 
-                return Return; ;
+                return Return;
             }
             catch { return Func_Return.EXCEPTION; }
         }
@@ -955,7 +945,7 @@ namespace SPT88TC
                 this.txtFileName.Text = FileName;
                 this.FileSaved = true;
 
-                return Return; ;
+                return Return;
             }
             catch { return Func_Return.EXCEPTION; }
         }
@@ -1034,12 +1024,11 @@ namespace SPT88TC
                         transmitter_strct.NumberWires = null;
 
                         transmitter_strct.Model = transmitter_strct.Model.Replace('_', '-');
-                        diagramImage = (System.Drawing.Image.FromFile(appPath + ReportProdutcsPath + WorkingModel + "_Therm.png"));
+                        diagramImage = System.Drawing.Image.FromFile(appPath + ReportProdutcsPath + WorkingModel + "_Therm.png");
                 }
               
                 // Present the Layout
                 Microsoft.Win32.SaveFileDialog ReporSaveDialog = new Microsoft.Win32.SaveFileDialog();
-                new DialogResultConverter();
                 ReporSaveDialog.CheckPathExists = true;
                 ReporSaveDialog.DefaultExt = ".pdf";
                 ReporSaveDialog.Filter = "PDF files|*.pdf";
@@ -1050,8 +1039,7 @@ namespace SPT88TC
                     transmitter_strct.Model = transmitter_strct.Model + " " + Functions.Get_Translation_Phrase("REPORT_TITLE");
                     System.Drawing.Image LayoutImage = System.Drawing.Image.FromFile(appPath + ReportLayoutPath + LayoutName);
 
-                    System.Drawing.Image productImage = null;
-                    productImage = System.Drawing.Image.FromFile(appPath + ReportProdutcsPath + WorkingModel + ".png");
+                    System.Drawing.Image productImage = System.Drawing.Image.FromFile(appPath + ReportProdutcsPath + WorkingModel + ".png");
                     String result = rpt.TransmitterHeadReport(transmitter_strct, LayoutImage,
                        productImage, diagramImage, Functions.Get_Language_Selected());
 

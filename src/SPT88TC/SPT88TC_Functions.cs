@@ -3487,8 +3487,7 @@ namespace SPT88TC
 
         public double Read_Temperature()
         {
-            double temp_value = Get_Sensor_Temperature(Model);
-            return temp_value;
+            return Get_Sensor_Temperature(Model);
         }
 
         public double Get_Sensor_Temperature(string Transmitter_Model)
@@ -3770,8 +3769,7 @@ namespace SPT88TC
 
         public Device_Info_struct Get_Device_Info()
         {
-            Device_Info_struct deviceInfo;
-            deviceInfo = new Device_Info_struct();
+            Device_Info_struct deviceInfo = new Device_Info_struct();
 
             try
             {
@@ -3836,8 +3834,7 @@ namespace SPT88TC
 
         public Transmitter_struct Get_Configurations_From_Device(string Device_Model)
         {
-            Transmitter_struct configurations;
-            configurations = new Transmitter_struct();
+            Transmitter_struct configurations = new Transmitter_struct();
 
             try
             {
