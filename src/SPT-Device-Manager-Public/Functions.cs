@@ -317,11 +317,11 @@ namespace Transmitter_Config
                 bool isInstalled = DB.GetFTDIDriverState();
                 if (!isInstalled)
                 {
-                    Process compiler = new Process();
-                    compiler.StartInfo.FileName = appPath + @"\Drivers\" + FTDI_Drivers_exec;
-                    compiler.Start();
-                    compiler.WaitForExit(int.MaxValue);
-                    compiler.Dispose();
+                    Process installer = new Process();
+                    installer.StartInfo.FileName = appPath + @"\Drivers\" + FTDI_Drivers_exec;
+                    installer.Start();
+                    installer.WaitForExit(int.MaxValue);
+                    installer.Dispose();
 
                     DB.SetFTDIDriverState(true);
                 }
@@ -342,11 +342,11 @@ namespace Transmitter_Config
                 bool isInstalled = DB.GetMICROCHIPDriverState();
                 if (!isInstalled)
                 {
-                    Process compiler = new Process();
-                    compiler.StartInfo.FileName = appPath + @"\Drivers\" + MCP2200_Drivers_exec;
-                    compiler.Start();
-                    compiler.WaitForExit();
-                    compiler.Dispose();
+                    Process installer = new Process();
+                    installer.StartInfo.FileName = appPath + @"\Drivers\" + MCP2200_Drivers_exec;
+                    installer.Start();
+                    installer.WaitForExit();
+                    installer.Dispose();
 
                     DB.SetMicrochipDriverState(true);
                 }

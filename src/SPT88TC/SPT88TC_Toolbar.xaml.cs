@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace SPT88TC
 {
     /// <summary>
-    /// Interaction logic for SPT88TC_Toolbar.xaml: the jobs of the SPT-88TC control
+    /// Interaction logic for SPT88TC_Toolbar.xaml: the commands of the SPT-88TC control
     /// </summary>
     public partial class SPT88TC_Toolbar : ToolBar
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace SPTDeviceManager.Tests
 {
     /// <summary>
-    /// The device manager's jobs below its window: the settings database, Search and Connect, and opening a file.
+    /// The device manager below its window: the settings database, Search and Connect, and opening a file.
     /// </summary>
     [Collection("Devices")]
     public class DeviceManagerTests

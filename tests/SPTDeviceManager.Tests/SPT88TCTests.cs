@@ -6,7 +6,7 @@ using Xunit;
 namespace SPTDeviceManager.Tests
 {
     /// <summary>
-    /// The SPT-88TC module's jobs, through SPT88TC_Functions as the SPT88TC and Calibration controls call it.
+    /// The SPT-88TC module, through SPT88TC_Functions as the SPT88TC and Calibration controls call it.
     /// </summary>
     [Collection("Devices")]
     public class SPT88TCTests
